@@ -149,9 +149,9 @@ namespace Boundary.BRATANIA
         /// To Clear all Controls in the container AControl
         /// </summary>
         /// <param name="AControl">Container</param>
-        public static void ClearControls(Control AControl)
+        public static void ClearControls(System.Windows.Forms.Control AControl)
         {
-            foreach (Control ctl in AControl.Controls)
+            foreach (System.Windows.Forms.Control ctl in AControl.Controls)
             {
                 string ctlType = ctl.GetType().ToString();
                 if (ctlType.Equals("System.Windows.Forms.TextBox"))

@@ -26,7 +26,7 @@ namespace Control.DORREVIK
                 //重复条码检查
                 if (!ClsGlobal.isBarcodeRepeat)
                 {
-                    strSQL = "select sum(nAmount) from DishesInfo  where DataType=" + ClsCommon.GetSqlString(Aobj.DataType) + " and seqno=" + ClsCommon.GetSqlString(Aobj.cSeqno);
+                    strSQL = "select sum(qty) from DishesInfo  where DataType=" + ClsCommon.GetSqlString(Aobj.DataType) + " and seqno=" + ClsCommon.GetSqlString(Aobj.cSeqno);
                     DataTable t = ClsGlobal.objTempDataConnect.DataQuery(strSQL);
                     if (t.Rows.Count > 0 && t.Rows[0][0] != null && t.Rows[0][0].ToString().Length > 0)
                     {

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Entity.DORREVIK;
+using Control.BRATANIA;
 
 namespace Control.DORREVIK
 {
@@ -37,6 +38,9 @@ namespace Control.DORREVIK
 
         public static IntPtr WINDOW_HANDLER = System.IntPtr.Zero;
         public const Int32 WMA_InterPro = 0x0500;
+        public const byte VOP_DOWNLOAD_DISHES = ClsCOMMonitorControl.SHTP_DOWNDISHES;
+        public const byte VOP_DOWNLOAD_BASEDATA = ClsCOMMonitorControl.SHTP_DOWNBASE;
+        public const byte VOP_DOWNLOAD_DETAILDATA = ClsCOMMonitorControl.SHTP_DOWNDETAIL;
 
         private int iBaseStationNo = -1;
         /// <summary>

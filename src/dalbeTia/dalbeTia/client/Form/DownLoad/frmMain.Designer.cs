@@ -83,10 +83,8 @@ namespace SCANER
             this.ofdDBFFile = new System.Windows.Forms.OpenFileDialog();
             this.sfdGoods = new System.Windows.Forms.SaveFileDialog();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-            this.oleDbConnection1 = new System.Data.OleDb.OleDbConnection();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.timerReset = new System.Windows.Forms.Timer(this.components);
-            this.oleDbConnection2 = new System.Data.OleDb.OleDbConnection();
             this.ofdProgram = new System.Windows.Forms.OpenFileDialog();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.SuspendLayout();
@@ -433,6 +431,7 @@ namespace SCANER
             // 
             this.timer1.Enabled = true;
             this.timer1.Interval = 200;
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             // 
             // skinEngine1
             // 
@@ -464,10 +463,6 @@ namespace SCANER
             // saveFileDialog1
             // 
             resources.ApplyResources(this.saveFileDialog1, "saveFileDialog1");
-            // 
-            // oleDbConnection1
-            // 
-            this.oleDbConnection1.ConnectionString = "Provider=VFPOLEDB.1;Data Source=O:\\部门文件\\客户需求\\示例客户\\dbf数据样表";
             // 
             // serialPort1
             // 
@@ -560,13 +555,11 @@ namespace SCANER
         private System.Windows.Forms.ToolStripMenuItem tsmiDownloadDB;
         private System.Windows.Forms.ToolStripMenuItem tsmiGoodsQuery;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
-        private System.Data.OleDb.OleDbConnection oleDbConnection1;
         private System.Windows.Forms.ToolStripButton tsbtnReceiveUSB;
         private System.Windows.Forms.ToolStripButton tsbtnWIFIStart;
         private System.Windows.Forms.ToolStripButton tsbtnWIFIClose;
         private System.IO.Ports.SerialPort serialPort1;
         private System.Windows.Forms.Timer timerReset;
-        private System.Data.OleDb.OleDbConnection oleDbConnection2;
         private System.Windows.Forms.ToolStripButton tsbtnImport;
         private System.Windows.Forms.ToolStripButton tsbtnUSBDown;
         private System.Windows.Forms.ColumnHeader chSeqno;
