@@ -281,7 +281,7 @@ namespace DBAccess.BRATANIA
         {
             try
             {
-                string path = ClsGlobal.xmlConfigPath + "\\" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
+                string path = ClsGlobal.xmlConfigPath + "/" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
                 XmlNodeList list = doc.SelectNodes("configuration/appSettings/add");
@@ -330,7 +330,7 @@ namespace DBAccess.BRATANIA
         {
             try
             {
-                string path = ClsGlobal.xmlConfigPath + "\\" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
+                string path = ClsGlobal.xmlConfigPath + "/" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
                 XmlNodeList list = doc.SelectNodes("configuration/appSettings/add");
@@ -369,7 +369,7 @@ namespace DBAccess.BRATANIA
             string sValue=string.Empty;
             try
             {
-                string path = ClsGlobal.xmlConfigPath + "\\" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
+                string path = ClsGlobal.xmlConfigPath + "/" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
                 XmlNodeList list = doc.SelectNodes("configuration/appSettings/add");
@@ -394,7 +394,7 @@ namespace DBAccess.BRATANIA
         {
             try
             {
-                string path = ClsGlobal.xmlConfigPath + "\\" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
+                string path = ClsGlobal.xmlConfigPath + "/" + System.Reflection.Assembly.GetEntryAssembly().GetName().Name + ".exe.config";
                 XmlDocument doc = new XmlDocument();
                 doc.Load(path);
                 XmlNodeList list = doc.SelectNodes("configuration/appSettings/add");

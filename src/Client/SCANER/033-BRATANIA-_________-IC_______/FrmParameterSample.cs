@@ -98,15 +98,15 @@ namespace Boundary.BRATANIA
             if (txtFileSaveDir.Text.Length > 0)
                 ClsParameterControl.ssFileSaveDir = txtFileSaveDir.Text.Trim();
             else
-                ClsParameterControl.ssFileSaveDir = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
-            if (ClsParameterControl.ssFileSaveDir.LastIndexOf('\\') < ClsParameterControl.ssFileSaveDir.Length - 1)
-                ClsParameterControl.ssFileSaveDir += "\\";
+                ClsParameterControl.ssFileSaveDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
+            if (ClsParameterControl.ssFileSaveDir.LastIndexOf('/') < ClsParameterControl.ssFileSaveDir.Length - 1)
+                ClsParameterControl.ssFileSaveDir += "/";
             if (txtFileSendDir.Text.Length > 0)
                 ClsParameterControl.ssFileSendDir = txtFileSendDir.Text.Trim();
             else
-                ClsParameterControl.ssFileSendDir = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
-            if (ClsParameterControl.ssFileSendDir.LastIndexOf('\\') < ClsParameterControl.ssFileSendDir.Length - 1)
-                ClsParameterControl.ssFileSendDir += "\\";
+                ClsParameterControl.ssFileSendDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
+            if (ClsParameterControl.ssFileSendDir.LastIndexOf('/') < ClsParameterControl.ssFileSendDir.Length - 1)
+                ClsParameterControl.ssFileSendDir += "/";
 
             try
             {
@@ -164,11 +164,11 @@ namespace Boundary.BRATANIA
             txtbPayPass.Text = ClsParameterControl.defaultPayPass;
             string ss = ClsParameterControl.ssFileSaveDir;
             if (ss.Length == 0)
-                ss = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
+                ss = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
             txtFileSaveDir.Text = ss;
             ss = ClsParameterControl.ssFileSendDir;
             if (ss.Length == 0)
-                ss = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
+                ss = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
             txtFileSendDir.Text = ss;
         }
 
@@ -265,7 +265,7 @@ namespace Boundary.BRATANIA
             if (txtFileSaveDir.Text.Length > 0)
                 folderBrowserDialog1.SelectedPath = txtFileSaveDir.Text;
             else
-                folderBrowserDialog1.SelectedPath = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
+                folderBrowserDialog1.SelectedPath = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
             DialogResult dr = folderBrowserDialog1.ShowDialog();
             if (dr == DialogResult.OK)
                 txtFileSaveDir.Text = folderBrowserDialog1.SelectedPath;
@@ -276,7 +276,7 @@ namespace Boundary.BRATANIA
             if (txtFileSendDir.Text.Length > 0)
                 folderBrowserDialog1.SelectedPath = txtFileSendDir.Text;
             else
-                folderBrowserDialog1.SelectedPath = ClsGlobal.xmlConfigPath + "\\" + ClsGlobal.defaultUsedSoftware;
+                folderBrowserDialog1.SelectedPath = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
             DialogResult dr = folderBrowserDialog1.ShowDialog();
             if (dr == DialogResult.OK)
                 txtFileSendDir.Text = folderBrowserDialog1.SelectedPath;

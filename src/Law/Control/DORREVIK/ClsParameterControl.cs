@@ -235,12 +235,12 @@ namespace Control.DORREVIK
 			ClsGlobal.ssFileSaveDir = ClsParameterControl.ssFileSaveDir;
 			if (ClsGlobal.ssFileSaveDir.Length == 0)
 			{
-				ClsGlobal.ssFileSaveDir = ClsGlobal.xmlConfigPath + @"\" + ClsGlobal.defaultUsedSoftware;
+				ClsGlobal.ssFileSaveDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
 			}
 			ClsGlobal.ssFileSendDir = ClsParameterControl.ssFileSendDir;
 			if (ClsGlobal.ssFileSendDir.Length == 0)
 			{
-				ClsGlobal.ssFileSendDir = ClsGlobal.xmlConfigPath + @"\" + ClsGlobal.defaultUsedSoftware;
+				ClsGlobal.ssFileSendDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
 			}
 			ClsGlobal.defaultPayURL = ClsParameterControl.defaultPayURL;
 			ClsGlobal.defaultPaymerid = ClsParameterControl.defaultPaymerid;

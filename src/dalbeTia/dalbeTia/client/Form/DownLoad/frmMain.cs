@@ -256,7 +256,7 @@ namespace SCANER
 
             if (ClsParameterControl.ssFileSaveDir.Equals( ClsParameterControl.ssFileSendDir))
             {
-                ClsParameterControl.ssFileSaveDir = Application.StartupPath + "\\txt\\";    //默认
+                ClsParameterControl.ssFileSaveDir = Application.StartupPath + "/txt/";    //默认
                 ClsParameterControl.savevalue("ssFileSaveDir", ClsParameterControl.ssFileSaveDir);
                 ClsGlobal.ssFileSaveDir = ClsParameterControl.ssFileSaveDir;
             }
@@ -527,7 +527,7 @@ namespace SCANER
             string sDir = ClsGlobal.ssFileSendDir;
             if (sDir.Trim().Length == 0) sDir = ClsGlobal.xmlConfigPath;
 
-            string filename = sDir + "\\" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "listview.txt";
+            string filename = sDir + "/" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "listview.txt";
             StreamWriter sRecord = new StreamWriter(filename, false);
             try
             {
@@ -883,15 +883,15 @@ namespace SCANER
 
             this.Cursor = Cursors.WaitCursor;
             ShowInfo("开始产生下载文件");
-            filePath = sDir + "\\" + ClsBLDataControl.FILEDishesPD;  //菜品数据文件
+            filePath = sDir + "/" + ClsBLDataControl.FILEDishesPD;  //菜品数据文件
             int nResult = objDataQueryControl.get_DishesFile(true, sDir, filePath, string.Empty);     //数据导出到本地文件
             ShowInfo("菜品数据,记录数:" + nResult);
-            filePath = sDir + "\\" + ClsBLDataControl.FILEBaseDataPD;
+            filePath = sDir + "/" + ClsBLDataControl.FILEBaseDataPD;
             nResult = objDataQueryControl.get_BaseFile(true, sDir, filePath);     //数据导出到本地文件
             ShowInfo("基础数据,记录数:" + nResult);
             if (ClsGlobal.isRetainsAllData)
             {
-                filePath = sDir + "\\" + ClsBLDataControl.FILEDetailPD;
+                filePath = sDir + "/" + ClsBLDataControl.FILEDetailPD;
                 nResult = objDataQueryControl.get_DetailFile(true, sDir, filePath);     //数据导出到本地文件
                 ShowInfo("基础数据二,记录数:" + nResult);
             }
@@ -1603,22 +1603,22 @@ namespace SCANER
                                             psLastSerial[nChanel].fs = null;
                                         }
                                         string FilePath = string.Empty;
-                                        string sNowDownloadlDir = ClsGlobal.ssFileSendDir + "\\" + nChanel.ToString();
+                                        string sNowDownloadlDir = ClsGlobal.ssFileSendDir + "/" + nChanel.ToString();
                                         Result = -1;
                                         switch (n)
                                         {
                                             case ClsBLDataControl.VOP_DOWNLOAD_DISHES:  //菜品信息
-                                                FilePath = sNowDownloadlDir + "\\" + ClsBLDataControl.FILEDishesPD;
+                                                FilePath = sNowDownloadlDir + "/" + ClsBLDataControl.FILEDishesPD;
                                                 Result = objDataQueryControl.get_DishesFile(true, sNowDownloadlDir, FilePath, string.Empty);     //数据导出到本地文件
                                                 ShowInfo("机器" + nChanel.ToString() + "开始下载文件-菜品");
                                                 break;
                                             case ClsBLDataControl.VOP_DOWNLOAD_BASEDATA:  //基础数据
-                                                FilePath = sNowDownloadlDir + "\\" + ClsBLDataControl.FILEBaseDataPD;
+                                                FilePath = sNowDownloadlDir + "/" + ClsBLDataControl.FILEBaseDataPD;
                                                 Result = objDataQueryControl.get_BaseFile(true, sNowDownloadlDir, FilePath);     //数据导出到本地文件
                                                 ShowInfo("机器" + nChanel.ToString() + "开始下载文件-基础数据一");
                                                 break;
                                             case ClsBLDataControl.VOP_DOWNLOAD_DETAILDATA:
-                                                FilePath = sNowDownloadlDir + "\\" + ClsBLDataControl.FILEDetailPD;
+                                                FilePath = sNowDownloadlDir + "/" + ClsBLDataControl.FILEDetailPD;
                                                 Result = objDataQueryControl.get_DetailFile(true, sNowDownloadlDir, FilePath);     //数据导出到本地文件
                                                 ShowInfo("机器" + nChanel.ToString() + "开始下载文件-基础数据二");
                                                 break;
@@ -2870,7 +2870,7 @@ namespace SCANER
             Thread.Sleep(100);
 
             ShowInfo("下载菜品");
-            sFilePath = sDir + "\\" + ClsBLDataControl.FILEDishesPD;  //菜品数据文件
+            sFilePath = sDir + "/" + ClsBLDataControl.FILEDishesPD;  //菜品数据文件
             switch (clsDownLoadIntf.DownloadCMD(sFilePath, ClsBLDataControl.VOP_DOWNLOAD_DISHES))  //菜品下载
             {
                 case 0:
@@ -2893,7 +2893,7 @@ namespace SCANER
             Application.DoEvents();
             Thread.Sleep(500);
             ShowInfo("下载基础数据");
-            sFilePath = sDir + "\\" + ClsBLDataControl.FILEBaseDataPD;
+            sFilePath = sDir + "/" + ClsBLDataControl.FILEBaseDataPD;
             switch (clsDownLoadIntf.DownloadCMD(sFilePath, ClsBLDataControl.VOP_DOWNLOAD_BASEDATA))
             {
                 case 0:
@@ -2918,7 +2918,7 @@ namespace SCANER
                 Application.DoEvents();
                 Thread.Sleep(500);
                 ShowInfo("下载基础数据二");
-                sFilePath = sDir + "\\" + ClsBLDataControl.FILEDetailPD;
+                sFilePath = sDir + "/" + ClsBLDataControl.FILEDetailPD;
                 switch (clsDownLoadIntf.DownloadCMD(sFilePath, ClsBLDataControl.VOP_DOWNLOAD_DETAILDATA))
                 {
                     case 0:
