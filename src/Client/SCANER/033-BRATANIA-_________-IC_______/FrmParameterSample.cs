@@ -284,11 +284,9 @@ namespace Boundary.BRATANIA
         private void InitializeSerialPort()
         {
             serialPort1.DataBits = 8;
-            serialPort1.DiscardNull = false;
             serialPort1.DtrEnable = false;
             serialPort1.Handshake = Handshake.None;
             serialPort1.Parity = Parity.None;
-            serialPort1.ParityReplace = System.Convert.ToByte("63");
             serialPort1.RtsEnable = false;
             serialPort1.StopBits = StopBits.One;
             serialPort1.PortName = cmbdefaultComPort.Text;

@@ -947,11 +947,9 @@ namespace SCANER
         private void InitializeSerialPort()
         {
             serialPort1.DataBits = 8;
-            serialPort1.DiscardNull = false;
             serialPort1.DtrEnable = false;
             serialPort1.Handshake = System.IO.Ports.Handshake.None;
             serialPort1.Parity = System.IO.Ports.Parity.None;
-            serialPort1.ParityReplace = Convert.ToByte("63");
             serialPort1.RtsEnable = false;
             serialPort1.StopBits = System.IO.Ports.StopBits.One;
             if (serialPort1.PortName != ClsGlobal.defaultComPort) serialPort1.PortName = ClsGlobal.defaultComPort;
