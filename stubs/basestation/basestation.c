@@ -45,8 +45,8 @@ static void hexdump(const char *what, const unsigned char *b, int n)
 static int finish(unsigned char *f, int numoff, int good)
 {
     unsigned sum = 0;
-    for (int i = 2; i < numoff; i++) sum += f[i];
     f[3] = (unsigned char)numoff;
+    for (int i = 2; i < numoff; i++) sum += f[i];
     f[numoff] = (unsigned char)((sum % 65536) / 256);
     f[numoff + 1] = (unsigned char)((sum % 65536) % 256 + (good ? 0 : 1));
     return numoff + 2;

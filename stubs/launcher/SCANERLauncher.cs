@@ -2,7 +2,9 @@
 // launcher, copied beside SCANER.exe, runs SCANER.exe in its own AppDomain (whose entry
 // assembly and configuration file stay SCANER's) and, as .NET Framework does, raises
 // DataReceived on a pool thread for each open SerialPort of the open forms that has bytes to
-// read, one event at a time per port. SCANER's own code stays as it is.
+// read, one event at a time per port. Each handler is called only while the port has bytes to
+// read: .NET's Read(buffer, offset, 0) returns at once where Mono's waits for the next bytes,
+// and a handler that finds nothing to read does nothing. SCANER's own code stays as it is.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +32,8 @@ namespace SCANERLauncher
 
     public static class SerialEvents
     {
-        static readonly MethodInfo raise = typeof(SerialPort).GetMethod("OnDataReceived", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(SerialDataReceivedEventArgs) }, null);
+        static readonly FieldInfo key = typeof(SerialPort).GetField("data_received", BindingFlags.Instance | BindingFlags.NonPublic);
+        static readonly PropertyInfo events = typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly object chars = Activator.CreateInstance(typeof(SerialDataReceivedEventArgs),
             BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { SerialData.Chars }, null);
         static readonly Dictionary<SerialPort, bool> busy = new Dictionary<SerialPort, bool>();
@@ -71,10 +74,16 @@ namespace SCANERLauncher
             SerialPort port = (SerialPort)state;
             try
             {
-                raise.Invoke(port, new object[] { chars });
+                Delegate handlers = ((System.ComponentModel.EventHandlerList)events.GetValue(port, null))[key.GetValue(port)];
+                if (handlers == null) return;
+                foreach (SerialDataReceivedEventHandler handler in handlers.GetInvocationList())
+                {
+                    if (port.IsOpen && port.BytesToRead > 0) handler(port, (SerialDataReceivedEventArgs)chars);
+                }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Error.WriteLine("DataReceived: " + ex);
             }
             finally
             {
