@@ -15,6 +15,7 @@ namespace SCANER.Tests
             {
                 f.Show();
                 Application.DoEvents();
+                Assert.True(f.Visible);
 
                 Assert.Equal("SCANER 无线点菜接口", f.Text);
                 Assert.NotNull(ClsGlobal.objTempDataConnect.DataQuery("select * from Dishes"));
@@ -24,7 +25,7 @@ namespace SCANER.Tests
                 Assert.Empty(Ui.Messages(f));
 
                 Ui.Call(f, "tsbtnExit_Click", null, EventArgs.Empty);
-                Assert.True(f.IsDisposed || !f.Visible);
+                Assert.True(f.IsDisposed);
             }
         }
     }
