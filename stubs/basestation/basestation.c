@@ -99,7 +99,8 @@ static void decode(const unsigned char *b, int n, int kind)
     if (n >= 3 && b[0] == 0xFD && b[1] == 0xFC) { answer_codes(b, n); return; }
     if (n < 5 || b[0] != 0xFD || b[1] != 0xFA) { hexdump("received", b, n); return; }
     if (b[3] == 0x09 && n >= 10 && b[6] == 0xFF) {
-        printf("acknowledged: command %u, type %u, order %.*s\n", b[4], b[5], n - 7, (const char *)b + 7);
+        printf("acknowledged: command %u, type %u, order %.3s\n", b[4], b[5], (const char *)b + 7);
+        if (n > 10) decode(b + 10, n - 10, kind);   /* the answer came at once after it */
         return;
     }
     if (kind == 1) {                     /* order answer: length, flag, message */
