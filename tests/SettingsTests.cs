@@ -63,8 +63,8 @@ namespace SCANER.Tests
 
         static void WaitForMainWindow()
         {
-            for (int i = 0; i < 200 && (Application.OpenForms.Count == 0 || !Application.OpenForms[0].Visible); i++) Thread.Sleep(50);
-            Application.OpenForms[0].Invoke(new MethodInvoker(Application.DoEvents));    // its start has run
+            for (int i = 0; i < 200 && ClsGlobal.objTempDataConnect == null; i++) Thread.Sleep(50);   // set at the end of frmMain_Load
+            Application.OpenForms[0].Invoke(new MethodInvoker(Application.DoEvents));
         }
 
         static void CloseMainWindow()
