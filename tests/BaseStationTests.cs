@@ -19,9 +19,9 @@ namespace SCANER.Tests
             using (ProgramFolder p = new ProgramFolder())
             using (frmMain f = new frmMain())
             {
-                f.Show();
+                f.Show();                                // its start reads the test host's config: set what SCANER.exe.config sets
                 ClsGlobal.ssFileSaveDir = p.SaveDir;
-                ClsGlobal.isLocalBackup = true;          // as SCANER.exe.config sets them
+                ClsGlobal.isLocalBackup = true;
                 ClsGlobal.isBarcodeRepeat = true;
                 ClsGlobal.objTempDataConnect.DataExecute("insert into BaseData (code,name,Type) values ('1','COM9',21)");
                 ClsBLDataControl.WINDOW_HANDLER = f.Handle;      // the ordering software's message comes back to SCANER itself

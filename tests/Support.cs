@@ -33,6 +33,8 @@ namespace SCANER.Tests
             ClsGlobal.ssFileSaveDir = SaveDir;
             ClsGlobal.ssFileSendDir = SendDir;
             ClsGlobal.objTempDataConnect = new ClsSQLiteDataHepler();
+            ClsGlobal.isLocalBackup = true;          // as SCANER.exe.config sets them; a window opened
+            ClsGlobal.isBarcodeRepeat = true;        // without that file (the test host's) clears them
         }
 
         /// <summary>Writes an export file of the ordering software: fixed-width fields, widths counted in bytes.</summary>
