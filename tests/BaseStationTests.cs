@@ -43,6 +43,26 @@ namespace SCANER.Tests
         }
 
         [Fact]
+        public void UsbHandheldFrameIsStored()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                List<byte> frame = new List<byte> { 0x01, 0x00, 0x03, 1, 0, 0x05, 1, 0, 0, 0, 1, 0x30, 0, 2, 0, 9, 0x0A, 0xF0, 0x00, 0xC8 };
+                frame.AddRange(Encoding.ASCII.GetBytes("10001" + "8" + "101"));     // code, table, order number
+                Ui.Call(f, "receivedata", frame.ToArray(), frame.Count);
+
+                DataTable rows = ClsGlobal.objTempDataConnect.DataQuery("select * from DishesInfo");
+                Assert.Equal(1, rows.Rows.Count);
+                Assert.Equal("10001", rows.Rows[0]["code"]);
+                Assert.Equal("8", rows.Rows[0]["tableno"]);
+                Assert.Equal("101", rows.Rows[0]["pdcode"]);
+                Assert.Equal(28.0, Convert.ToDouble(rows.Rows[0]["price"]));
+                Assert.Equal(2.0, Convert.ToDouble(rows.Rows[0]["qty"]));
+            }
+        }
+
+        [Fact]
         public void CheckDataTellsFramesApart()
         {
             Assert.Equal(0xFF, ClsCOMMonitorControl.CheckData(new byte[] { 0xFD, 0xFC, 0xFF }, 3));      // open answer
