@@ -63,6 +63,53 @@ namespace SCANER.Tests
         }
 
         [Fact]
+        public void HandheldThatOrderedCanDownload()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                ClsGlobal.objTempDataConnect.DataExecute("insert into Dishes (code,typecode,name,price,unit) values "
+                    + "('10001','01','宫保鸡丁',28,'份'),('10002','01','鱼香肉丝',26.5,'份'),('20001','02','米饭',2,'碗')");
+                ClsBLDataControl.WINDOW_HANDLER = f.Handle;      // no R1.txt: the order is answered 软件无应答
+                byte[] order = Frames.Order("301", "12", 5, "10001", "", 2.0);
+                Ui.Call(f, "receivedata", order, order.Length);
+                ClsBLDataControl.WINDOW_HANDLER = IntPtr.Zero;
+
+                byte[] request = Frames.Download(ClsBLDataControl.VOP_DOWNLOAD_DISHES, 6, 0, 1);
+                Ui.Call(f, "receivedata", request, request.Length);
+
+                Assert.True(File.Exists(p.SendDir + "/1/" + ClsBLDataControl.FILEDishesPD));
+                Assert.Contains("下载文件完成:1/1", Ui.Messages(f));
+                Assert.DoesNotContain("下载出错:", Ui.Messages(f));
+            }
+        }
+
+        [Theory]
+        [InlineData(3, 178, "KT   102\r\n开台成功\r\n", "开台成功")]                                      // a command: open table 8
+        [InlineData(4, 192, "ZDCX 102\r\n台号：8\r\n------------------------\r\n鸡  x2\r\n", "台号:8\n鸡 x2")]    // a query: the bill's lines
+        public void CommandIsHandedOnStoredAndAnswered(byte type, int code, string answer, string shown)
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                ClsGlobal.isDevelop = true;                      // as the config's develop setting: the answer is shown
+                ClsGlobal.objTempDataConnect.DataExecute("insert into BaseData (code,name,Type) values ('1','COM9',21)");
+                ClsBLDataControl.WINDOW_HANDLER = f.Handle;
+                File.WriteAllText(p.SaveDir + "R1.txt", answer, Encoding.Default);
+
+                byte[] frame = Frames.Simple(type, code, 1, 0, 0, "102", "8");
+                Ui.Call(f, "receivedata", frame, frame.Length);
+
+                Assert.Equal(answer.Substring(0, 8), File.ReadAllLines(p.SaveDir + "T1.txt", Encoding.Default)[0]);
+                DataTable rows = ClsGlobal.objTempDataConnect.DataQuery("select * from CommandInfo");
+                Assert.Equal(code, Convert.ToInt32(rows.Rows[0]["commandtype"]));
+                Assert.Equal("8", rows.Rows[0]["param3"]);
+                Assert.Contains("回复信息:" + shown, Ui.Messages(f));
+                ClsBLDataControl.WINDOW_HANDLER = IntPtr.Zero;
+            }
+        }
+
+        [Fact]
         public void CheckDataTellsFramesApart()
         {
             Assert.Equal(0xFF, ClsCOMMonitorControl.CheckData(new byte[] { 0xFD, 0xFC, 0xFF }, 3));      // open answer

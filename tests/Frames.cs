@@ -54,5 +54,11 @@ namespace SCANER.Tests
             f.AddRange(text);
             return Finish(f);
         }
+
+        /// <summary>A download request (type 2): file code, serial, packet flag, record number, four empty parameters.</summary>
+        public static byte[] Download(int code, int serial, int flag, int record)
+        {
+            return Finish(new List<byte> { 0xFD, 0xFA, 1, 0, 2, (byte)code, (byte)serial, (byte)flag, (byte)(record / 256), (byte)(record % 256), 0, 0, 0, 0 });
+        }
     }
 }

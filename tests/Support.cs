@@ -52,6 +52,7 @@ namespace SCANER.Tests
 
         public void Dispose()
         {
+            ClsGlobal.isDevelop = false;
             try { Directory.Delete(Dir, true); } catch { }
         }
     }

@@ -850,7 +850,7 @@ namespace SCANER
         /// </summary>
         private void tsmiImportFile_Click(object sender, EventArgs e)
         {
-
+            tsbtnImport_Click(sender, e);
         }
 
         /// <summary>
@@ -866,6 +866,7 @@ namespace SCANER
         /// </summary>
         private void tsmiDownFile_Click(object sender, EventArgs e)
         {
+            downloadprogramnadlib(1);
         }
 
 
@@ -1493,7 +1494,7 @@ namespace SCANER
                                     objDishesInfo.returnFlag = 0;
                                     objDishesInfo.returnMessage = "软件无应答!";
                                 }
-                                if (psLastSerial[objDishesInfo.nChannel].SendData == null) psLastSerial[objDishesInfo.nChannel].SendData = new byte[128];
+                                if (psLastSerial[objDishesInfo.nChannel].SendData == null) psLastSerial[objDishesInfo.nChannel].SendData = new byte[350];
                                 for (int i = 0; i < 4; i++)
                                 {
                                     psLastSerial[objDishesInfo.nChannel].SendData[i] = write[i];
