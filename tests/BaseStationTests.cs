@@ -85,7 +85,7 @@ namespace SCANER.Tests
         }
 
         [Theory]
-        [InlineData(3, 178, "KT   102\r\n开台成功\r\n", "开台成功")]                                      // a command: open table 8
+        [InlineData(3, 178, "KT   102\r\n开台成功\r\n", "开台成功")]    // a command: open table 8
         [InlineData(4, 192, "ZDCX 102\r\n台号：8\r\n------------------------\r\n鸡  x2\r\n", "台号:8\n鸡 x2")]    // a query: the bill's lines
         public void CommandIsHandedOnStoredAndAnswered(byte type, int code, string answer, string shown)
         {
