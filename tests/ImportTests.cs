@@ -70,6 +70,21 @@ namespace SCANER.Tests
         }
 
         [Fact]
+        public void ImportTransactionStaysOnItsOwnConnection()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            {
+                ClsSQLiteDataHepler other = new ClsSQLiteDataHepler();
+                ClsGlobal.objTempDataConnect.DataExecute("insert into Dishes (code,name) values ('10001','鸡')");
+                ClsGlobal.objTempDataConnect.BeginTrans();
+                ClsGlobal.objTempDataConnect.DataExecute("delete from Dishes");
+                Assert.Equal(1, other.DataQuery("select * from Dishes").Rows.Count);    // outside the import's transaction
+                ClsGlobal.objTempDataConnect.RollBackTrans();
+                Assert.Equal(1, ClsGlobal.objTempDataConnect.DataQuery("select * from Dishes").Rows.Count);
+            }
+        }
+
+        [Fact]
         public void FieldsAreCutByBytesAndTrimmed()
         {
             string[] values = null;

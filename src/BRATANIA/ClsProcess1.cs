@@ -211,7 +211,7 @@ namespace Boundary.BRATANIA
             for (int j = 0; j < arrayForm.Length; j++)
             {
                 frm = (Form)arrayForm[j];
-                if (ChildForm.GetType() == frm.GetType())//窗口没有重复打开
+                if (ChildForm != null && ChildForm.GetType() == frm.GetType())//窗口没有重复打开
                 {
                     ChildForm = null;
                     frm.WindowState = FormWindowState.Maximized;
@@ -222,6 +222,12 @@ namespace Boundary.BRATANIA
                 {
                     frm.Close();
                 }
+            }
+            if (ChildForm != null)
+            {
+                ChildForm.WindowState = FormWindowState.Maximized;
+                ChildForm.MdiParent = MDIForm;
+                ChildForm.Show();
             }
         }
 

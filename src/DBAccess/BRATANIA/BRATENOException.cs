@@ -667,7 +667,7 @@ namespace DBAccess.BRATANIA
                 if (ChrI == '.') vDotPos = i;
                 if (ChrI == '@') vAtPos = i;
             }
-            if (vDotPos == 0 || vAtPos < 1) return false;
+            if (vDotPos < 1 || vAtPos < 1) return false;
             if (vInputStr.Length - vDotPos < 3 || vInputStr.Length - vAtPos < 4) return false;
 
             return true;
@@ -722,21 +722,23 @@ namespace DBAccess.BRATANIA
         public static void check_FKUSED(string tablename, string idvalue)
         {
 
-            OleDbCommand check_FKUSEDCommand = new OleDbCommand("sp_check_keyUsed", ClsGlobal.objDataConnect.getConnection());
-            check_FKUSEDCommand.CommandType = CommandType.StoredProcedure;
-            ClsGlobal.objDataConnect.setTransaction(check_FKUSEDCommand);
+            using (OleDbCommand check_FKUSEDCommand = new OleDbCommand("sp_check_keyUsed", ClsGlobal.objDataConnect.getConnection()))
+            {
+                check_FKUSEDCommand.CommandType = CommandType.StoredProcedure;
+                ClsGlobal.objDataConnect.setTransaction(check_FKUSEDCommand);
 
-            OleDbParameter params_tablename = check_FKUSEDCommand.Parameters.Add("@table_name", OleDbType.VarChar, 50);
-            params_tablename.Direction = ParameterDirection.Input;
-            params_tablename.Value = tablename;
-            OleDbParameter params_codevalue = check_FKUSEDCommand.Parameters.Add("@code_value", OleDbType.VarChar, 50);
-            params_codevalue.Direction = ParameterDirection.Input;
-            params_codevalue.Value = idvalue;
-            OleDbParameter params_flag = check_FKUSEDCommand.Parameters.Add("@flag", OleDbType.VarChar, 1);
-            params_flag.Direction = ParameterDirection.Output;
-            params_flag.Value = string.Empty;
-            check_FKUSEDCommand.ExecuteNonQuery();
-            if (params_flag.Value.Equals("Y")) throw new ClsRecordCanNotDeletedException(SCANER.Properties.CommResource.rsRecordIsUsed2, "");
+                OleDbParameter params_tablename = check_FKUSEDCommand.Parameters.Add("@table_name", OleDbType.VarChar, 50);
+                params_tablename.Direction = ParameterDirection.Input;
+                params_tablename.Value = tablename;
+                OleDbParameter params_codevalue = check_FKUSEDCommand.Parameters.Add("@code_value", OleDbType.VarChar, 50);
+                params_codevalue.Direction = ParameterDirection.Input;
+                params_codevalue.Value = idvalue;
+                OleDbParameter params_flag = check_FKUSEDCommand.Parameters.Add("@flag", OleDbType.VarChar, 1);
+                params_flag.Direction = ParameterDirection.Output;
+                params_flag.Value = string.Empty;
+                check_FKUSEDCommand.ExecuteNonQuery();
+                if (params_flag.Value.Equals("Y")) throw new ClsRecordCanNotDeletedException(SCANER.Properties.CommResource.rsRecordIsUsed2, "");
+            }
         }
 
         /// <summary>
@@ -798,7 +800,7 @@ namespace DBAccess.BRATANIA
         /// <returns></returns>
         public static long GetTimeMilliSeconds(DateTime time)
         {
-            return (long)(time - dtStartTime).TotalSeconds * 1000;
+            return (long)(time - dtStartTime).TotalMilliseconds;
         }
     }
 
@@ -861,7 +863,15 @@ namespace DBAccess.BRATANIA
             doc = new System.Xml.XmlDocument();
             reader = new System.Xml.XmlTextReader(sFilePath);
             reader.XmlResolver = null;
-            doc.Load(reader);
+            try
+            {
+                doc.Load(reader);
+            }
+            catch
+            {
+                reader.Close();
+                throw;
+            }
         }
 
         /// <summary>

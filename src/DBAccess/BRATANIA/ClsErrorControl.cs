@@ -43,7 +43,7 @@ namespace DBAccess.BRATANIA
 
             try
             {
-                if (logfilename == null)
+                if (logfilename == null || !logfilename.StartsWith(configType + DateTime.Now.ToString("yyyyMMdd")))
                 {
                     string filename = System.Configuration.ConfigurationManager.AppSettings["logfilename"];
                     if (filename == null || filename.Trim().Equals(""))
@@ -53,9 +53,10 @@ namespace DBAccess.BRATANIA
                 string dir = ClsGlobal.xmlConfigPath;
                 if (!System.IO.Directory.Exists(ClsGlobal.xmlConfigPath + "/log"))
                     System.IO.Directory.CreateDirectory(ClsGlobal.xmlConfigPath + "/log");
-                StreamWriter stream = File.AppendText(dir + "/log/" + logfilename);
-                stream.WriteLine("错误号:{0}错误发生时间:{1}错误信息:{2}错误原始信息:{3}", sId, DateTime.Now.ToString(), sMessage, sSourceMessage);//写入日志
-                stream.Close();
+                using (StreamWriter stream = File.AppendText(dir + "/log/" + logfilename))
+                {
+                    stream.WriteLine("错误号:{0}错误发生时间:{1}错误信息:{2}错误原始信息:{3}", sId, DateTime.Now.ToString(), sMessage, sSourceMessage);//写入日志
+                }
             }
             catch (Exception e)
             {

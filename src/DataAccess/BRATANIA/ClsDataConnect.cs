@@ -17,7 +17,7 @@ namespace DBAccess.BRATANIA
     {
        private OleDbConnection objConnection = new OleDbConnection();
   
-        private static OleDbTransaction  objTransaction = null;
+        private OleDbTransaction  objTransaction = null;
         public string configTypeName = "";//S_,P_
         protected static string  connectionstringname="connectionstring";
         public ClsDataConnect()

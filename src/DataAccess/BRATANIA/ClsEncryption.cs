@@ -22,44 +22,50 @@ namespace DBAccess.BRATANIA
         /// </summary>
         public static string AesEncrypt(string s, string sKey,string iv)
         {
-            AesCryptoServiceProvider cryptography = new AesCryptoServiceProvider();
-            if (sKey == null)
+            using (AesCryptoServiceProvider cryptography = new AesCryptoServiceProvider())
             {
-                throw new Exception("Key为空null");
+                if (sKey == null)
+                {
+                    throw new Exception("Key为空null");
+                }
+                if (sKey.Length != 16)
+                {
+                    throw new Exception("Key长度不是16位");
+                }
+                byte[] inputByteArray = Encoding.UTF8.GetBytes(s);
+                // 设置密钥及密钥向量
+                cryptography.Key =Encoding.ASCII.GetBytes(sKey);
+                cryptography.IV =Encoding.Default.GetBytes(iv);
+                using (ICryptoTransform transform = cryptography.CreateEncryptor())
+                using (System.IO.MemoryStream mStream = new System.IO.MemoryStream())
+                using (CryptoStream cStream = new CryptoStream(mStream, transform, CryptoStreamMode.Write))
+                {
+                    cStream.Write(inputByteArray, 0,inputByteArray.Length);
+                    cStream.FlushFinalBlock();
+                    byte[] ret= mStream.ToArray();
+                    return Convert.ToBase64String(ret, 0, ret.Length);
+                }
             }
-            if (sKey.Length != 16)
-            {
-                throw new Exception("Key长度不是16位");
-            }
-            byte[] inputByteArray = Encoding.UTF8.GetBytes(s);
-            // 设置密钥及密钥向量
-            cryptography.Key =Encoding.ASCII.GetBytes(sKey);
-            cryptography.IV =Encoding.Default.GetBytes(iv);
-            System.IO.MemoryStream mStream = new System.IO.MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream,cryptography.CreateEncryptor(), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0,inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            byte[] ret= mStream.ToArray();
-            cStream.Close();
-            mStream.Close();
-            return Convert.ToBase64String(ret, 0, ret.Length);
         }
         //AES解密方法
         public static string AesDecrypt(string s, string sKey,string iv)
         {
-            AesCryptoServiceProvider cryptography = new AesCryptoServiceProvider();
-            byte[] inputByteArray=Convert.FromBase64String(s);
-            // 设置密钥及密钥向量
-            cryptography.Key = Encoding.ASCII.GetBytes(sKey);
-            cryptography.IV = Encoding.Default.GetBytes(iv);
-            System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-            CryptoStream cryptoStream = new CryptoStream(memoryStream,cryptography.CreateDecryptor(), CryptoStreamMode.Write);
-            cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cryptoStream.FlushFinalBlock();
-            byte[] ret = memoryStream.ToArray();
-            cryptoStream.Close();
-            memoryStream.Close();
-            return Encoding.UTF8.GetString(ret);
+            using (AesCryptoServiceProvider cryptography = new AesCryptoServiceProvider())
+            {
+                byte[] inputByteArray=Convert.FromBase64String(s);
+                // 设置密钥及密钥向量
+                cryptography.Key = Encoding.ASCII.GetBytes(sKey);
+                cryptography.IV = Encoding.Default.GetBytes(iv);
+                using (ICryptoTransform transform = cryptography.CreateDecryptor())
+                using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
+                using (CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write))
+                {
+                    cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
+                    cryptoStream.FlushFinalBlock();
+                    byte[] ret = memoryStream.ToArray();
+                    return Encoding.UTF8.GetString(ret);
+                }
+            }
          }
         //des加密算法
         public static string Encrypt(string sToEncrypt)

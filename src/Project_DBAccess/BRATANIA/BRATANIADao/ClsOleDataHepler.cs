@@ -16,7 +16,7 @@ namespace DBAccess.BRATANIA
 		/// </summary>
 		public static string ConnectionStringtempDB = string.Empty;
 		private OleDbConnection objConnection = new OleDbConnection();
-		private static OleDbTransaction objTransaction = null;
+		private OleDbTransaction objTransaction = null;
 		private DateTime insertdatetime;	//插入时间
 
 		/// <summary>
@@ -167,6 +167,7 @@ namespace DBAccess.BRATANIA
 			catch(Exception ex)
 			{
 				ClsGlobal.objErrorControl.WriteErrorLog("EU0001003","ClsOldDataHepler DataQuery发生错误",ex.Message+SQLStr,configTypeName);
+				tbl = null;
 			}
 
             return tbl ;

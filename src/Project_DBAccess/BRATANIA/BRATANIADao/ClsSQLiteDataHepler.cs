@@ -17,7 +17,7 @@ namespace DBAccess.BRATANIA
 		/// </summary>
 		public static string ConnectionStringtempDB = string.Empty;
 		private SqliteConnection objConnection = new SqliteConnection();
-		private static SqliteTransaction objTransaction = null;
+		private SqliteTransaction objTransaction = null;
 
 		/// <summary>
 		/// 默认接点名称：EU0001001
@@ -37,8 +37,18 @@ namespace DBAccess.BRATANIA
 			objConnection.Open();
 			if (isNew)
 			{
-				SqliteCommand objCommand = new SqliteCommand(File.ReadAllText(ClsGlobal.xmlConfigPath + "/SCANINFO.sql"), objConnection);
-				objCommand.ExecuteNonQuery();
+				try
+				{
+					SqliteCommand objCommand = new SqliteCommand(File.ReadAllText(ClsGlobal.xmlConfigPath + "/SCANINFO.sql"), objConnection);
+					objCommand.ExecuteNonQuery();
+				}
+				catch
+				{
+					//建表失败时删除数据库文件，下次仍按SCANINFO.sql建表
+					objConnection.Close();
+					File.Delete(dbfile);
+					throw;
+				}
 			}
 		}
 
@@ -105,7 +115,7 @@ namespace DBAccess.BRATANIA
 		/// 此方法执行任何的查询语句
 		/// </summary>
 		/// <param name="SQLStr">SQL文件</param>
-		/// <returns>查询结果</returns>		
+		/// <returns>查询结果，出错为null</returns>		
 		public System.Data.DataTable DataQuery(string SQLStr)
 		{
 			SqliteDataAdapter objDA = new SqliteDataAdapter(SQLStr, objConnection);
@@ -123,6 +133,7 @@ namespace DBAccess.BRATANIA
 			catch(Exception ex)
 			{
 				ClsGlobal.objErrorControl.WriteErrorLog("EU0001003","ClsSQLiteDataHepler DataQuery发生错误",ex.Message+SQLStr,configTypeName);
+				tbl = null;
 			}
 
 			return tbl;
