@@ -182,6 +182,11 @@ namespace Control.DORREVIK
                     i++;
                     temprow += " ";
 
+                    key = "";
+                    temprow += Control.DORREVIK.ClsBitDataControl.FillString(key, slen[i]);
+                    i++;
+                    temprow += " ";
+
                     if (slen[i] > 0)
                     {
                         key = "";

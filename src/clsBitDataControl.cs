@@ -62,7 +62,7 @@ namespace Control.DORREVIK
                 return defaultEncoding.GetString(bytes, 0, len);
 
             string text = defaultEncoding.GetString(bytes);
-            string text2 = "                                                    ";
+            string text2 = new string(' ', len - num);
             text += text2.Substring(0, len - num);
             return text;
         }
@@ -78,7 +78,7 @@ namespace Control.DORREVIK
                 return defaultEncoding.GetString(bytes, 0, len);
 
             string text = defaultEncoding.GetString(bytes);
-            string text2 = "                                                    ";
+            string text2 = new string(' ', len - num);
             text = text2.Substring(0, len - num) + text;
             return text;
         }

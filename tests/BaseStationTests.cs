@@ -110,6 +110,60 @@ namespace SCANER.Tests
         }
 
         [Fact]
+        public void QueriesOfTwoHandheldsAreAnsweredApart()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                ClsGlobal.isDevelop = true;
+                ClsGlobal.objTempDataConnect.DataExecute("insert into BaseData (code,name,Type) values ('1','COM9',21)");
+                ClsBLDataControl.WINDOW_HANDLER = f.Handle;
+                foreach (string order in new[] { "102", "103" })
+                {
+                    File.WriteAllText(p.SaveDir + "R1.txt", "ZDCX " + order + "\r\n单号：" + order + "\r\n", Encoding.Default);
+                    byte[] frame = Frames.OnChannel((byte)(order == "102" ? 2 : 3), Frames.Simple(4, 192, 1, 0, 0, order, "8"));   // each counts its own serial numbers
+                    Ui.Call(f, "receivedata", frame, frame.Length);
+                    Assert.Equal("ZDCX " + order, File.ReadAllLines(p.SaveDir + "T1.txt", Encoding.Default)[0]);
+                }
+                Assert.Contains("回复信息:单号:103", Ui.Messages(f));
+                ClsBLDataControl.WINDOW_HANDLER = IntPtr.Zero;
+            }
+        }
+
+        [Fact]
+        public void CommandFromTheSerialThreadIsStored()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                f.Show();                                // as in OrderIsStoredHandedOnAndAnswered
+                ClsGlobal.ssFileSaveDir = p.SaveDir;
+                ClsGlobal.isLocalBackup = true;
+                ClsGlobal.objTempDataConnect.DataExecute("insert into BaseData (code,name,Type) values ('1','COM9',21)");
+                byte[] frame = Frames.Simple(3, 187, 1, 0, 0, "102", "8", "加水");     // a short message: answered without the ordering software
+                Exception error = null;
+                System.Threading.Thread serial = new System.Threading.Thread(() =>
+                {
+                    try { Ui.Call(f, "receivedata", frame, frame.Length); }
+                    catch (Exception ex) { error = ex; }
+                });
+                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;     // as Windows checks under a debugger
+                try
+                {
+                    serial.Start();
+                    while (!serial.Join(10)) Application.DoEvents();
+                }
+                finally
+                {
+                    System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false;
+                }
+                Assert.Null(error);
+                Assert.Equal(1, ClsGlobal.objTempDataConnect.DataQuery("select * from CommandInfo").Rows.Count);
+                Assert.Contains("DX;102;8;加水;;;;;已保存到本地", Ui.Messages(f));
+            }
+        }
+
+        [Fact]
         public void CheckDataTellsFramesApart()
         {
             Assert.Equal(0xFF, ClsCOMMonitorControl.CheckData(new byte[] { 0xFD, 0xFC, 0xFF }, 3));      // open answer

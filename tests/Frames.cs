@@ -55,6 +55,15 @@ namespace SCANER.Tests
             return Finish(f);
         }
 
+        /// <summary>The same frame from the handheld on another channel.</summary>
+        public static byte[] OnChannel(byte channel, byte[] frame)
+        {
+            List<byte> f = new List<byte>(frame);
+            f.RemoveRange(f.Count - 2, 2);
+            f[2] = channel;
+            return Finish(f);
+        }
+
         /// <summary>A download request (type 2): file code, serial, packet flag, record number, four empty parameters.</summary>
         public static byte[] Download(int code, int serial, int flag, int record)
         {

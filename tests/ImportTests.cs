@@ -70,6 +70,41 @@ namespace SCANER.Tests
         }
 
         [Fact]
+        public void MultiPriceDishesKeepTheirPricesAndUnits()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (frmMain f = new frmMain())
+            {
+                ClsGlobal.defaultinterfaceVer = ClsGlobal.defaultinterfaceVerBL6_6;
+                p.WriteExport(ClsBLDataControl.FILEDishes, new[] { 5, 2, 18, 8, 8, 8, 8, 4, 4, 4, 4, 1, 75, 5 },
+                    new[] { "10001", "01", "宫保鸡丁", "28", "15", "0", "0", "份", "盘", "", "", "0", "", "GBJD" });
+
+                Ui.Call(f, "tsbtnImport_Click", null, EventArgs.Empty);
+
+                DataRow dish = ClsGlobal.objTempDataConnect.DataQuery("select * from Dishes").Rows[0];
+                Assert.Equal(new object[] { 28.0, 15.0, "份", "盘", "GBJD" },
+                    new[] { Convert.ToDouble(dish["price"]), Convert.ToDouble(dish["price2"]), dish["unit"], dish["unit2"], dish["zjf"] });
+            }
+        }
+
+        [Fact]
+        public void GoodsTakeNameAndPriceOfTheirBarcode()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            {
+                ClsBLDataControl control = new ClsBLDataControl();
+                ClsGlobal.objTempDataConnect.DataExecute("insert into Goods (cgoodsID,cbarcode,cgoodsname,famount,foutprice_2) values ('6901','6901','可乐',12,3.5)");
+                Assert.Equal(0, control.updateGoodsInfo(new[] { "6901", "A01" }));
+                Assert.Equal(0, control.updateGoodsInfo(new[] { "6902", "" }));     // an unknown barcode is its own number
+
+                DataTable goods = ClsGlobal.objTempDataConnect.DataQuery("select * from Goods order by cgoodsID");
+                Assert.Equal(new object[] { "6901", "6902", "A01" }, new[] { goods.Rows[0]["cgoodsID"], goods.Rows[1]["cgoodsID"], goods.Rows[2]["cgoodsID"] });
+                Assert.Equal("可乐", goods.Rows[2]["cgoodsname"]);
+                Assert.Equal(3.5, Convert.ToDouble(goods.Rows[2]["foutprice_2"]));
+            }
+        }
+
+        [Fact]
         public void ImportTransactionStaysOnItsOwnConnection()
         {
             using (ProgramFolder p = new ProgramFolder())

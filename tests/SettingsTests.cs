@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using Boundary.BRATANIA;
 using Control.DORREVIK;
 using DBAccess.BRATANIA;
 using Xunit;
@@ -112,6 +113,27 @@ namespace SCANER.Tests
             Assert.False(ClsParameterControl.isAutoRunOnStart);
             ClsParameterControl.savevalue("ssFileSendDir", "/tmp/out/");
             Assert.Equal("/tmp/out/", ClsDataConnect.ReadConfigString("ssFileSendDir"));   // a missing key is added
+        }
+
+        [Fact]
+        public void ConnectWithNoKnownSoftwareDoesNothing()
+        {
+            using (ProgramFolder p = new ProgramFolder())
+            using (FrmParameterSample dialog = new FrmParameterSample())
+            {
+                ClsGlobal.defaultUsedSoftware = "gone";          // stored, but not in the list
+                try
+                {
+                    dialog.Show();
+                    Assert.Equal(-1, Ui.Get<ComboBox>(dialog, "cmbdefaultUsedSoftware").SelectedIndex);
+                    Ui.Call(dialog, "btnSetDBString_Click", null, EventArgs.Empty);
+                    Assert.Null(ClsGlobal.objDataConnect);
+                }
+                finally
+                {
+                    ClsGlobal.defaultUsedSoftware = "default";
+                }
+            }
         }
 
         [Fact]

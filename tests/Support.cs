@@ -53,6 +53,7 @@ namespace SCANER.Tests
         public void Dispose()
         {
             ClsGlobal.isDevelop = false;
+            ClsGlobal.defaultinterfaceVer = ClsGlobal.defaultinterfaceVerBL5_0;
             try { Directory.Delete(Dir, true); } catch { }
         }
     }

@@ -101,7 +101,7 @@ namespace Boundary.BRATANIA
                 ClsParameterControl.ssFileSaveDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
             if (ClsParameterControl.ssFileSaveDir.LastIndexOf('/') < ClsParameterControl.ssFileSaveDir.Length - 1)
                 ClsParameterControl.ssFileSaveDir += "/";
-            if (txtFileSendDir.Text.Length > 0)
+            if (txtFileSendDir.Text.Trim().Length > 0)
                 ClsParameterControl.ssFileSendDir = txtFileSendDir.Text.Trim();
             else
                 ClsParameterControl.ssFileSendDir = ClsGlobal.xmlConfigPath + "/" + ClsGlobal.defaultUsedSoftware;
@@ -183,6 +183,8 @@ namespace Boundary.BRATANIA
         //连接登记系统数据库
         private void btnSetDBString_Click(object sender, EventArgs e)
         {
+            if (cmbdefaultUsedSoftware.SelectedIndex < 0)
+                return;
             string s = cmbdefaultUsedSoftwareFlag.Items[cmbdefaultUsedSoftware.SelectedIndex].ToString();
 
             if (s.Substring(0, 3).Equals("WEB"))
@@ -401,9 +403,8 @@ namespace Boundary.BRATANIA
                 {
                     SetTextBox(datareceieve);
                     m_nStartFlag++;
+                    Invoke(new MethodInvoker(delegate { toolStripStatusLabel1.Text = Resources.rsSetupSucess; }));
                 }
-
-                toolStripStatusLabel1.Text = Resources.rsSetupSucess;
             }
             catch (Exception ex)
             {

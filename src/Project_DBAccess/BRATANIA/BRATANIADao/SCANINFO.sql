@@ -7,5 +7,6 @@ CREATE TABLE recommendDetail (classcode TEXT, dishescode TEXT, Qty REAL, price R
 CREATE TABLE DishesInfo (DataType INTEGER, code TEXT, barcode TEXT, name TEXT, tableno TEXT, qty REAL, price REAL,
   CountingQty INTEGER, CustomerQty INTEGER, nUnitFlag INTEGER, dtReceive TEXT, unit TEXT, pdcode TEXT, iswait INTEGER,
   packageno TEXT, seqno TEXT, oper TEXT, optime TEXT, bUseFlag TEXT);
+CREATE TABLE Goods (cgoodsID TEXT, cbarcode TEXT, cgoodsname TEXT, famount REAL, foutprice_2 REAL);
 CREATE TABLE CommandInfo (typecode TEXT, machineno TEXT, param3 TEXT, param4 TEXT, param5 TEXT, param6 TEXT, param7 TEXT,
   param8 TEXT, commandtype INTEGER, dtReceive TEXT, oper TEXT, optime TEXT, bUseFlag TEXT);

@@ -194,8 +194,8 @@ namespace Control.DORREVIK
             FileStream fStream = new FileStream(filepathname, FileMode.Create);
             byte[] lenb;
             byte[] head1 = new byte[1024];
-            byte[] head2 = new byte[40960];
-            byte[] body = new byte[81920];
+            byte[] head2 = new byte[Math.Max(40960, t.Rows.Count * 20)];     //每条记录20字节
+            byte[] body = new byte[Math.Max(81920, t.Rows.Count * 1020)];   //每条记录最多4个字段，每字段最多255字节
 
             int headLen_1 = 0;
             int headLen_2 = 0;
@@ -361,7 +361,6 @@ namespace Control.DORREVIK
                     ipos ++;
                     if (isdefault.Equals("1")) head2[ipos] = 1;
                     else head2[ipos] = 0;
-                    head2[ipos] = 0;
                     ipos++;
                     head2[ipos] = 0;//remark
                     ipos++;
@@ -463,8 +462,8 @@ namespace Control.DORREVIK
             FileStream fStream = new FileStream(filepathname, FileMode.Create);
             byte[] lenb;
             byte[] head1 = new byte[1024];
-            byte[] head2 = new byte[51200];
-            byte[] body = new byte[102400];
+            byte[] head2 = new byte[Math.Max(51200, t.Rows.Count * 8)];      //每条记录8字节
+            byte[] body = new byte[Math.Max(102400, t.Rows.Count * 765)];   //每条记录最多3个字段，每字段最多255字节
 
             int headLen_1 = 0;
             int headLen_2 = 0;

@@ -433,7 +433,7 @@ namespace Control.DORREVIK
             try
             {
                 string goodsname;
-                DataTable dt = null;
+                DataTable dt = ClsGlobal.objTempDataConnect.DataQuery("select * from Goods where cbarcode=" + ClsCommon.GetSqlString(barcode));
                 double stockqty, fprice;
                 if (dt.Rows.Count > 0)
                 {//存在，取品名和价格
@@ -635,7 +635,7 @@ namespace Control.DORREVIK
                     if (j > 0)
                     {
                         //调用根据代码考虑使用哪类插入方法
-                        if (ClsGlobal.defaultinterfaceVer.Equals("BL6.5"))
+                        if (ClsGlobal.defaultinterfaceVer.Equals("BL6.5") || ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
                         {
                             iret = insertdishesUnits(values);
                         }

@@ -467,7 +467,7 @@ namespace Control.DORREVIK
 
             int offset = start;
 
-            data[offset] = (byte)Aobj.pdcode.Length;
+            data[offset] = (byte)Encoding.Default.GetByteCount(Aobj.pdcode);
             offset ++;
             if (Aobj.returnLineCount == -1)
             {

@@ -1018,6 +1018,7 @@ namespace SCANER
             }
             catch (Exception ed)
             {
+                serialPort1.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
                 setStateMode(false);
                 ClsFormInfo.ShowError(this, Properties.Resources.rsOpenComError, ed);
             }
@@ -1567,6 +1568,7 @@ namespace SCANER
                                     return;
                                 }
                             }
+                            if (lencommand < 0) return;
                             
                             if (psLastSerial[nChanel].SendData == null) psLastSerial[nChanel].SendData = new byte[350];
                             for (int i = 0; i < lencommand; i++)
@@ -1590,7 +1592,7 @@ namespace SCANER
                                 }
                                 psLastSerial[nChanel].recordno = -1;
                                 psLastSerial[nChanel].recordcount = 1;
-                                if (psLastSerial[nChanel].QueryDatas == null) psLastSerial[nChanel].QueryDatas = new byte[ReadLength];
+                                if (psLastSerial[nChanel].QueryDatas == null) psLastSerial[nChanel].QueryDatas = new byte[2048];
                                 switch (n)
                                 {
                                     case ClsBLDataControl.VOP_DOWNLOAD_DISHES:   //菜品信息下载申请
@@ -1650,7 +1652,7 @@ namespace SCANER
                                                 ShowTestInfo("打开文件失败");
                                                 ClsFormInfo.LogError(ex);
                                             }
-                                            long lenfs = psLastSerial[nChanel].fs.Length;
+                                            long lenfs = psLastSerial[nChanel].fs == null ? 0 : psLastSerial[nChanel].fs.Length;
                                             psLastSerial[nChanel].nPACKSERIAL = 0;
                                             psLastSerial[nChanel].recordcount = (int)(lenfs / 940);  //每个包940字节
                                             psLastSerial[nChanel].nPACKREMAINER = (int)(lenfs % 940); //每个包余数
@@ -1759,7 +1761,7 @@ namespace SCANER
                             }
                             else
                             {
-                                if (psLastSerial[nChanel].QueryDatas == null) psLastSerial[nChanel].QueryDatas = new byte[ReadLength];
+                                if (psLastSerial[nChanel].QueryDatas == null) psLastSerial[nChanel].QueryDatas = new byte[2048];
                                 //记录加载
                                 switch (n)
                                 {
@@ -2176,6 +2178,7 @@ namespace SCANER
                         n = objCommandInfo.commandtype;
                         objCommandInfo.typecode = objDataControl.getTypeCode(n);
                         nSerial = objCommandInfo.nSerial;
+                        nChanel = objCommandInfo.nChannel;
                         if (nChanel > 99)
                         {
                             nChanel = 1;
@@ -2595,8 +2598,12 @@ namespace SCANER
                     }
                 }
                 if (sReceive.Length == 0) sReceive = Properties.Resources.rsNoProcess;
-                listView2.EndUpdate();
-                listView2.Enabled = true;
+                MethodInvoker endUpdate = delegate
+                {
+                    listView2.EndUpdate();
+                    listView2.Enabled = true;
+                };
+                if (listView2.InvokeRequired) Invoke(endUpdate); else endUpdate();
                 ShowThreadInfo(sReceive);
             }
             catch (Exception ex)
@@ -2632,7 +2639,14 @@ namespace SCANER
                 ClsCOMMonitorControl.GetOpenCode(aStartOrder);
                 for (int i = 0; i < 3; i++)
                 {
-                    serialPort1.Write(aStartOrder, 0, 3);
+                    try
+                    {
+                        serialPort1.Write(aStartOrder, 0, 3);
+                    }
+                    catch (Exception ex)
+                    {
+                        CloseonError(ex);
+                    }
                     if (ClsGlobal.isDevelop)
                     {
                         ShowTestInfo("发送数据:" + Control.DORREVIK.ClsBitDataControl.GetAsciiString(aStartOrder, 3));
