@@ -173,7 +173,7 @@ namespace SCANER
         public void PostMWMessage(int lParam)
         {
             MWMessage_NO = -1;
-            ClsNote.PostMessage(ClsBLDataControl.WINDOW_HANDLER, 1280, 0, lParam);
+            ClsNote.PostMessage(ClsBLDataControl.WINDOW_HANDLER, ClsBLDataControl.WMA_InterPro, 0, lParam);
             if (ClsGlobal.isDevelop)
             {
                 ShowInfo("PostMWMessage " + lParam.ToString() + " to: " + ClsBLDataControl.WINDOW_HANDLER.ToString());
@@ -191,7 +191,7 @@ namespace SCANER
             base.DefWndProc(ref m);
             try
             {
-                if (m.Msg == 1280)     //点菜软件返回的处理程序执行结果
+                if (m.Msg == ClsBLDataControl.WMA_InterPro)     //点菜软件返回的处理程序执行结果
                 {
                     MWMessage_NO = m.LParam.ToInt32();
                     m.Result = IntPtr.Zero;
@@ -1276,18 +1276,18 @@ namespace SCANER
             bool isReturn = true;
             switch ((byte)result)
             {
-                case 255:       //开始应答
+                case ClsCOMMonitorControl.SHTP_OPEN:       //开始应答
                     m_nStartFlag++;
                     break;
-                case 0:         //结束应答
+                case ClsCOMMonitorControl.SHTP_CLOSE:         //结束应答
                     m_nEndFlag++;
                     if (ClsGlobal.isDevelop) ShowTestInfo("SHTP_CLOSE:" + m_nEndFlag.ToString());
                     break;
-                case 1:
-                case 3:
-                case 4:
+                case ClsCOMMonitorControl.SHTP_SETUPSYS:
+                case ClsCOMMonitorControl.SHTP_REGCHANNEL:
+                case ClsCOMMonitorControl.SHTP_CANCELCHANNEL:
                     break;
-                case 254:       //校验错误
+                case ClsCOMMonitorControl.DATA_ERRFORMAT:       //校验错误
                     if (ClsGlobal.isDevelop) ShowTestInfo("验证失败");
                     break;
                 default:
@@ -1302,7 +1302,7 @@ namespace SCANER
             int nChanel = 0;
             byte command = (byte)result;
 
-            command = (byte)(command ^ 0x40);
+            command = (byte)(command ^ ClsCOMMonitorControl.SHTP_DATACONVERT_FLAG);
             isReturn = true;
 
             byte[] aEndOrder = new byte[10];        //开始结束命令
@@ -1654,15 +1654,15 @@ namespace SCANER
                                             }
                                             long lenfs = psLastSerial[nChanel].fs == null ? 0 : psLastSerial[nChanel].fs.Length;
                                             psLastSerial[nChanel].nPACKSERIAL = 0;
-                                            psLastSerial[nChanel].recordcount = (int)(lenfs / 940);  //每个包940字节
-                                            psLastSerial[nChanel].nPACKREMAINER = (int)(lenfs % 940); //每个包余数
+                                            psLastSerial[nChanel].recordcount = (int)(lenfs / ClsCOMMonitorControl.DATA_RECORD_LENGTH);  //每个包940字节
+                                            psLastSerial[nChanel].nPACKREMAINER = (int)(lenfs % ClsCOMMonitorControl.DATA_RECORD_LENGTH); //每个包余数
                                             if (psLastSerial[nChanel].nPACKREMAINER > 0)
                                             {
                                                 psLastSerial[nChanel].recordcount++;
                                             }
                                             else
                                             {
-                                                psLastSerial[nChanel].nPACKREMAINER = 940;
+                                                psLastSerial[nChanel].nPACKREMAINER = ClsCOMMonitorControl.DATA_RECORD_LENGTH;
                                             }
                                             ShowInfo("  传输包数:" + psLastSerial[nChanel].recordcount.ToString());
                                         }
@@ -1728,13 +1728,13 @@ namespace SCANER
                                 isendflag = 1;
                             }
 
-                            if (((psLastSerial[nChanel].nLaseQuerySerial == (int)nSerial) && (psLastSerial[nChanel].recordno == isendflag)) || n == 149)    //块文件使用的
+                            if (((psLastSerial[nChanel].nLaseQuerySerial == (int)nSerial) && (psLastSerial[nChanel].recordno == isendflag)) || n == ClsCOMMonitorControl.SHTP_DOWNDATA)    //块文件使用的
                             {
                                 if (nflag == 0x00)       //判断发送包标识
                                 {
                                     //计算发送长度的下一个包范围
-                                    nQueryPacket = psLastSerial[nChanel].querylen / 175;
-                                    if (psLastSerial[nChanel].querylen % 175 > 0) nQueryPacket++;
+                                    nQueryPacket = psLastSerial[nChanel].querylen / ClsCOMMonitorControl.DATA_USB_LENGTH;
+                                    if (psLastSerial[nChanel].querylen % ClsCOMMonitorControl.DATA_USB_LENGTH > 0) nQueryPacket++;
                                     if (nQueryPacket == 0)
                                     {
                                         nflag = 0x00;
@@ -1765,7 +1765,7 @@ namespace SCANER
                                 //记录加载
                                 switch (n)
                                 {
-                                    case 149:
+                                    case ClsCOMMonitorControl.SHTP_DOWNDATA:
                                         break;
 
                                     case ClsBLDataControl.VOP_DOWNLOAD_DISHES:   //
@@ -1779,8 +1779,8 @@ namespace SCANER
                                         }
                                         else
                                         {
-                                            int nfsLen = 940;       //发送的最大包长度
-                                            int nfsOffSet = (isendflag - 1) * 940;  //定位流文件
+                                            int nfsLen = ClsCOMMonitorControl.DATA_RECORD_LENGTH;       //发送的最大包长度
+                                            int nfsOffSet = (isendflag - 1) * ClsCOMMonitorControl.DATA_RECORD_LENGTH;  //定位流文件
                                             if (isendflag == psLastSerial[nChanel].recordcount)             //获取当前包长度,最后一个包
                                             {
                                                 nfsLen = psLastSerial[nChanel].nPACKREMAINER;
@@ -1801,8 +1801,8 @@ namespace SCANER
                                     ShowTestInfo("查询数据:" + Control.DORREVIK.ClsBitDataControl.GetAsciiString(psLastSerial[nChanel].QueryDatas, psLastSerial[nChanel].querylen));
                                 }
                                 //计算发送长度的下一个包范围
-                                nQueryPacket = psLastSerial[nChanel].querylen / 175;
-                                if (psLastSerial[nChanel].querylen % 175 > 0) nQueryPacket++;
+                                nQueryPacket = psLastSerial[nChanel].querylen / ClsCOMMonitorControl.DATA_USB_LENGTH;
+                                if (psLastSerial[nChanel].querylen % ClsCOMMonitorControl.DATA_USB_LENGTH > 0) nQueryPacket++;
                                 if (nQueryPacket == 0)
                                 {
                                     nflag = 0x00;
@@ -1841,17 +1841,17 @@ namespace SCANER
                             if (nMaxPacket != 0)
                             {
                                 nPacketLen = 0;
-                                if (psLastSerial[nChanel].querylen > nMaxPacket * 175)
+                                if (psLastSerial[nChanel].querylen > nMaxPacket * ClsCOMMonitorControl.DATA_USB_LENGTH)
                                 {
-                                    nPacketLen = 175;
+                                    nPacketLen = ClsCOMMonitorControl.DATA_USB_LENGTH;
                                 }
                                 else
                                 {
-                                    nPacketLen = psLastSerial[nChanel].querylen - (nMaxPacket - 1) * 175;
+                                    nPacketLen = psLastSerial[nChanel].querylen - (nMaxPacket - 1) * ClsCOMMonitorControl.DATA_USB_LENGTH;
                                 }
                                 for (int i = 0; i < nPacketLen; i++)
                                 {
-                                    psLastSerial[nChanel].SendData[lencommand + i] = psLastSerial[nChanel].QueryDatas[(nMaxPacket - 1) * 175 + i];
+                                    psLastSerial[nChanel].SendData[lencommand + i] = psLastSerial[nChanel].QueryDatas[(nMaxPacket - 1) * ClsCOMMonitorControl.DATA_USB_LENGTH + i];
                                     psLastSerial[nChanel].returnlen = lencommand + nPacketLen;
                                 }
                             }
@@ -1870,7 +1870,7 @@ namespace SCANER
                                 ShowTestInfo("记录序号:" + isendflag.ToString());
                             }
 
-                            if (n != 149)
+                            if (n != ClsCOMMonitorControl.SHTP_DOWNDATA)
                             {
                                 if ((isendflag == psLastSerial[nChanel].recordcount) && (nMaxPacket == nCurPacket))
                                 {
@@ -1962,7 +1962,7 @@ namespace SCANER
 
                             switch (n)
                             {
-                                case 176:       //点餐编号获取
+                                case ClsCOMMonitorControl.SIMPLE_LOGIN:       //点餐编号获取
                                     objFileControl.ExportTextDL(sFilePath, objCommandInfo);    //产生文件
                                     MWMessage_NO = -1;
                                     PostMWMessage(objDataControl.BaseStationNo);    //发送消息MWMessage_NO
@@ -1985,7 +1985,7 @@ namespace SCANER
                                     else
                                         bSec = false;
                                     break;
-                                case 177:
+                                case ClsCOMMonitorControl.SIMPLE_PASSWORD:
                                     objFileControl.ExportTextDL(sFilePath, objCommandInfo);    //产生文件
                                     MWMessage_NO = -1;
                                     PostMWMessage(objDataControl.BaseStationNo);    //发送消息MWMessage_NO
@@ -2007,8 +2007,8 @@ namespace SCANER
                                     else
                                         bSec = false;
                                     break;
-                                case 178:
-                                case 182:
+                                case ClsCOMMonitorControl.SIMPLE_CREATE:
+                                case ClsCOMMonitorControl.SIMPLE_MODIFYNO:
                                     objFileControl.ExportTextKT(sFilePath, objCommandInfo);    //产生文件
                                     MWMessage_NO = -1;
                                     PostMWMessage(objDataControl.BaseStationNo);    //发送消息MWMessage_NO
@@ -2030,16 +2030,16 @@ namespace SCANER
                                     else
                                         bSec = false;
                                     break;
-                                case 179:
-                                case 180:
-                                case 181:
-                                case 183:
-                                case 184:
-                                case 185:
-                                case 186:
-                                case 189:
-                                case 190:
-                                case 191:    //其他数据
+                                case ClsCOMMonitorControl.SIMPLE_CHENGE:
+                                case ClsCOMMonitorControl.SIMPLE_MERGE:
+                                case ClsCOMMonitorControl.SIMPLE_CANCEL:
+                                case ClsCOMMonitorControl.SIMPLE_PRINTLIST:
+                                case ClsCOMMonitorControl.SIMPLE_PRINTBILL:
+                                case ClsCOMMonitorControl.SIMPLE_REMINDETABLE:
+                                case ClsCOMMonitorControl.SIMPLE_REMINDEDISHES:
+                                case ClsCOMMonitorControl.SIMPLE_REMINDETYPE:
+                                case ClsCOMMonitorControl.SIMPLE_DESIGNATE:
+                                case ClsCOMMonitorControl.SIMPLE_REACH:    //其他数据
                                     objFileControl.ExportText4(sFilePath, objCommandInfo);    //产生文件
                                     MWMessage_NO = -1;
                                     PostMWMessage(objDataControl.BaseStationNo);    //发送消息MWMessage_NO
@@ -2061,14 +2061,14 @@ namespace SCANER
                                     else
                                         bSec = false;
                                     break;
-                                case 187:
+                                case ClsCOMMonitorControl.SIMPLE_MESSAGE:
                                     objFileControl.ExportTextDX(sFilePath, objCommandInfo);    //产生文件
                                     Thread.Sleep(200);
                                     objCommandInfo.returnMessage = "发送成功";
                                     objCommandInfo.returnFlag = 1;
                                     bSec = true;
                                     break;
-                                case 188:       //支付
+                                case ClsCOMMonitorControl.SIMPLE_PAY:       //支付
                                     Entity.DORREVIK.ClsPayInfo objPayInfo = new Entity.DORREVIK.ClsPayInfo();
                                     objPayInfo.orderid = objCommandInfo.param6.Replace("-", "");
                                     objPayInfo.totalfee = 0.01;
@@ -2122,7 +2122,7 @@ namespace SCANER
                             {
                                 objCommandInfo.returnFlag = 0;
                                 objCommandInfo.returnMessage = "软件无应答!";
-                                if (n == 176) objCommandInfo.returnMessage = System.DateTime.Now.ToString(DBAccess.BRATANIA.ClsGlobal.dtFormat) + objCommandInfo.returnMessage;
+                                if (n == ClsCOMMonitorControl.SIMPLE_LOGIN) objCommandInfo.returnMessage = System.DateTime.Now.ToString(DBAccess.BRATANIA.ClsGlobal.dtFormat) + objCommandInfo.returnMessage;
                             }
                             objCommandInfo.returnMessage = objCommandInfo.returnMessage.Trim();
                             objCommandInfo.returnMessage = objCommandInfo.returnMessage.Replace("：", ":");
@@ -2203,7 +2203,7 @@ namespace SCANER
 
                         if (psLastSerial[nChanel].nLaseQuerySerial == (int)nSerial)
                         {
-                            bool isQuery = (n == 0) || (n >= 192 && n <= 198);
+                            bool isQuery = (n == 0) || (n >= ClsCOMMonitorControl.QUERY_BILL && n <= ClsCOMMonitorControl.QUERY_SALED);
                             if (!isQuery)
                             {
                                 if (ClsGlobal.isDevelop)
@@ -2232,13 +2232,13 @@ namespace SCANER
                         bool bEnd = false;      //是否发送结束命令
                         switch (n)
                         {
-                            case 192:
-                            case 193:
-                            case 194:
-                            case 195:
-                            case 196:
-                            case 197:
-                            case 198:
+                            case ClsCOMMonitorControl.QUERY_BILL:
+                            case ClsCOMMonitorControl.QUERY_FREE:
+                            case ClsCOMMonitorControl.QUERY_FREEBYTYPE:
+                            case ClsCOMMonitorControl.QUERY_FREEBYTABLE:
+                            case ClsCOMMonitorControl.QUERY_BOOKTOTAL:
+                            case ClsCOMMonitorControl.QUERY_BOOKBYTABLE:
+                            case ClsCOMMonitorControl.QUERY_SALED:
                                 sFilePath = sDir + "T" + objDataControl.BaseStationNo.ToString() + ".txt";
                                 sReceFilePath = sDir + "R" + objDataControl.BaseStationNo.ToString() + ".txt";
                                 bool bSec = false;
@@ -2299,8 +2299,8 @@ namespace SCANER
                                         ShowTestInfo("查询数据:" + Control.DORREVIK.ClsBitDataControl.GetAsciiString(psLastSerial[nChanel].QueryDatas, psLastSerial[nChanel].querylen));
                                     }
                                     //计算发送长度的下一个包范围
-                                    nQueryPacket = psLastSerial[nChanel].querylen / 175;
-                                    if (psLastSerial[nChanel].querylen % 175 > 0) nQueryPacket++;
+                                    nQueryPacket = psLastSerial[nChanel].querylen / ClsCOMMonitorControl.DATA_USB_LENGTH;
+                                    if (psLastSerial[nChanel].querylen % ClsCOMMonitorControl.DATA_USB_LENGTH > 0) nQueryPacket++;
                                     if (nQueryPacket == 0)
                                     {
                                         nflag = 0x00;
@@ -2314,8 +2314,8 @@ namespace SCANER
                                 {
                                     if (nflag == 0x00)
                                     {
-                                        nQueryPacket = psLastSerial[nChanel].querylen / 175;
-                                        if (psLastSerial[nChanel].querylen % 175 > 0) nQueryPacket++;
+                                        nQueryPacket = psLastSerial[nChanel].querylen / ClsCOMMonitorControl.DATA_USB_LENGTH;
+                                        if (psLastSerial[nChanel].querylen % ClsCOMMonitorControl.DATA_USB_LENGTH > 0) nQueryPacket++;
                                         if (nQueryPacket == 0)
                                         {
                                             nflag = 0x00;
@@ -2372,20 +2372,20 @@ namespace SCANER
                                 else
                                 {
                                     nPacketLen = 0;
-                                    if (psLastSerial[nChanel].querylen > nMaxPacket * 175)
+                                    if (psLastSerial[nChanel].querylen > nMaxPacket * ClsCOMMonitorControl.DATA_USB_LENGTH)
                                     {
-                                        nPacketLen = 175;
+                                        nPacketLen = ClsCOMMonitorControl.DATA_USB_LENGTH;
                                     }
                                     else
                                     {
-                                        nPacketLen = psLastSerial[nChanel].querylen - (nMaxPacket - 1) * 175;
+                                        nPacketLen = psLastSerial[nChanel].querylen - (nMaxPacket - 1) * ClsCOMMonitorControl.DATA_USB_LENGTH;
                                     }
                                     for (int i = 0; i < nPacketLen; i++)
                                     {
-                                        psLastSerial[nChanel].SendData[lencommand + i] = psLastSerial[nChanel].QueryDatas[(nMaxPacket - 1) * 175 + i];
+                                        psLastSerial[nChanel].SendData[lencommand + i] = psLastSerial[nChanel].QueryDatas[(nMaxPacket - 1) * ClsCOMMonitorControl.DATA_USB_LENGTH + i];
                                         psLastSerial[nChanel].returnlen = lencommand + nPacketLen;
                                     }
-                                    if (nPacketLen + (nMaxPacket - 1) * 175 >= psLastSerial[nChanel].querylen)
+                                    if (nPacketLen + (nMaxPacket - 1) * ClsCOMMonitorControl.DATA_USB_LENGTH >= psLastSerial[nChanel].querylen)
                                     {
                                         bEnd = true;
                                     }
@@ -2451,12 +2451,12 @@ namespace SCANER
             }
             if (isReturn) return;
 			command = (byte)result;
-            command = (byte)(command ^ 0x80);
+            command = (byte)(command ^ ClsCOMMonitorControl.SHTP_UCMDCONVERT_FLAG);
             isReturn = true;
 
             switch (command)
             {
-                case 3:
+                case ClsCOMMonitorControl.UCMD_SEND:
                     {
                         byte[] write = new byte[4];
                         Entity.DORREVIK.ClsDishesInfo objDishesInfo = new ClsDishesInfo();
@@ -2978,7 +2978,7 @@ namespace SCANER
 
             int nResult = -1;
 
-            if (ClsGlobal.defaultSystemNo.Equals("9800"))
+            if (ClsGlobal.defaultSystemNo.Equals(ClsGlobal.defaultSystemNo9800))
             {
                 if (type != 0)    //下载到函数库
                 {

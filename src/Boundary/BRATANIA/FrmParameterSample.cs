@@ -314,9 +314,9 @@ namespace Boundary.BRATANIA
             }
             //FD FC 01 0001
             byte[] txbuf = new byte[5];
-            txbuf[0] = 0xfd;
-            txbuf[1] = 0xfc;
-            txbuf[2] = 0x01;
+            txbuf[0] = ClsCOMMonitorControl.SHTP_STX;
+            txbuf[1] = ClsCOMMonitorControl.SHTP_CMD_FLAG;
+            txbuf[2] = ClsCOMMonitorControl.SHTP_SETUPSYS;
             txbuf[3] = (byte)(sysno / 256);
             txbuf[4] = (byte)(sysno % 256);
             toolStripStatusLabel1.Text = Resources.rsChangeSystemNo;
@@ -399,7 +399,7 @@ namespace Boundary.BRATANIA
                 int ntemp = ClsCOMMonitorControl.CheckData(datareceieve, n);
 
                 byte result = (byte)ntemp;
-                if (result == 1)
+                if (result == ClsCOMMonitorControl.SHTP_SETUPSYS)
                 {
                     SetTextBox(datareceieve);
                     m_nStartFlag++;

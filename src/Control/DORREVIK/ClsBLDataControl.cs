@@ -50,7 +50,7 @@ namespace Control.DORREVIK
         {
             get
             {                
-                if (ClsGlobal.defaultinterfaceVer.Equals("SYX"))     // 收银机模式，基站号直接为1，不从设备管理核心上取
+                if (ClsGlobal.defaultinterfaceVer.Equals(ClsGlobal.defaultinterfaceVerSYX))     // 收银机模式，基站号直接为1，不从设备管理核心上取
                 {
                     iBaseStationNo = 1;
                     
@@ -99,70 +99,70 @@ namespace Control.DORREVIK
             string types = string.Empty;
             switch (ctype)
             {
-                case 176:
+                case ClsCOMMonitorControl.SIMPLE_LOGIN:
                     types = "DL";
                     break;
-                case 177:
+                case ClsCOMMonitorControl.SIMPLE_PASSWORD:
                     types = "XGMM";  //修改密码
                     break;
-                case 178:
+                case ClsCOMMonitorControl.SIMPLE_CREATE:
                     types = "KT";  //开台
                     break;
-                case 182:
+                case ClsCOMMonitorControl.SIMPLE_MODIFYNO:
                     types = "XGTT";   //修改台台
                     break;
-                case 179:
+                case ClsCOMMonitorControl.SIMPLE_CHENGE:
                     types = "HT";   //换台
                     break;
-                case 180:
+                case ClsCOMMonitorControl.SIMPLE_MERGE:
                     types = "BT";   //并台
                     break;
-                case 181:
+                case ClsCOMMonitorControl.SIMPLE_CANCEL:
                     types = "CT";  //拆台
                     break;
-                case 183:
+                case ClsCOMMonitorControl.SIMPLE_PRINTLIST:
                     types = "DXFD";  //点菜分单
                     break;
-                case 185:
+                case ClsCOMMonitorControl.SIMPLE_REMINDETABLE:
                     types = "ZZCC";  //转桌查桌
                     break;
-                case 186:
+                case ClsCOMMonitorControl.SIMPLE_REMINDEDISHES:
                     types = "CPCC";  //查菜
                     break;
-                case 184:
+                case ClsCOMMonitorControl.SIMPLE_PRINTBILL:
                     types = "DJZD";
                     break;
-                case 187:
+                case ClsCOMMonitorControl.SIMPLE_MESSAGE:
                     types = "DX";   //短信
                     break;
-                case 189:
+                case ClsCOMMonitorControl.SIMPLE_REMINDETYPE:
                     types = "CLCC";   //查菜
                     break;
-                case 190:
+                case ClsCOMMonitorControl.SIMPLE_DESIGNATE:
                     types = "GT";
                     break;
-                case 191:
+                case ClsCOMMonitorControl.SIMPLE_REACH:
                     types = "YDDD";
                     break;
-                case 192:
+                case ClsCOMMonitorControl.QUERY_BILL:
                     types = "ZDCX";
                     break;
-                case 193:
+                case ClsCOMMonitorControl.QUERY_FREE:
                     types = "KXHZ";
                     break;
-                case 194:
+                case ClsCOMMonitorControl.QUERY_FREEBYTYPE:
                     types = "LBKX";
                     break;
-                case 195:
+                case ClsCOMMonitorControl.QUERY_FREEBYTABLE:
                     types = "THKX";
                     break;
-                case 196:
+                case ClsCOMMonitorControl.QUERY_BOOKTOTAL:
                     types = "YDHZ";
                     break;
-                case 197:
+                case ClsCOMMonitorControl.QUERY_BOOKBYTABLE:
                     types = "THYD";
                     break;
-                case 198:
+                case ClsCOMMonitorControl.QUERY_SALED:
                     types = "GQLB";
                     break;
             }
@@ -609,9 +609,9 @@ namespace Control.DORREVIK
             }
             //菜品表
             int[] iFieldslen = new int[] { 5, 2, 20, 9, 4, 4, 1, 45, 10 };
-            if(ClsGlobal.defaultinterfaceVer.Equals("BL6.5"))
+            if(ClsGlobal.defaultinterfaceVer.Equals(ClsGlobal.defaultinterfaceVerBL6_5))
                 iFieldslen = new int[] { 5, 2, 18, 8, 8, 8, 8, 4, 4, 4, 4, 0,30,4 };
-            else if(ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))  //商品编码5，种类2，商品名称18，价格1-8，价格2-8，价格3-8，价格4-8，单位1-4，单位2-4，单位3-4，单位4-4，报价（是否需要口述价格，秤类商品）1
+            else if(ClsGlobal.defaultinterfaceVer.Equals(ClsGlobal.defaultinterfaceVerBL6_6))  //商品编码5，种类2，商品名称18，价格1-8，价格2-8，价格3-8，价格4-8，单位1-4，单位2-4，单位3-4，单位4-4，报价（是否需要口述价格，秤类商品）1
                 iFieldslen = new int[] { 5, 2, 18, 8, 8, 8, 8, 4, 4, 4, 4, 1, 75, 5 };
             string s = string.Empty;
             int j;
@@ -635,7 +635,7 @@ namespace Control.DORREVIK
                     if (j > 0)
                     {
                         //调用根据代码考虑使用哪类插入方法
-                        if (ClsGlobal.defaultinterfaceVer.Equals("BL6.5") || ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                        if (ClsGlobal.defaultinterfaceVer.Equals(ClsGlobal.defaultinterfaceVerBL6_5) || ClsGlobal.defaultinterfaceVer.Equals(ClsGlobal.defaultinterfaceVerBL6_6))
                         {
                             iret = insertdishesUnits(values);
                         }

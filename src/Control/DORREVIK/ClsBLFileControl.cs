@@ -121,17 +121,17 @@ namespace Control.DORREVIK
                 sw.WriteLine(temprow);
 
 
-                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.10A"))
+                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_1A))
                 {
                 }
                 else
                 {
                     // 设定每次发送比较长度的字段
-                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.5"))
+                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_5))
                     {
                         slen = new int[] { 7, 4, 6, 12, 4, 8, 4, 1, 2 };
                     }
-                    else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                    else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_6))
                     {
                         slen = new int[] { 7, 4, 6, 18, 4, 8, 4, 1, 2 };
                     }
@@ -152,7 +152,7 @@ namespace Control.DORREVIK
                     i++;
                     temprow += " ";
                     //PRICE
-                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.5"))
+                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_5))
                     {
                         key = " ";
                         temprow += Control.DORREVIK.ClsBitDataControl.FillString(key, slen[i]);
@@ -211,11 +211,11 @@ namespace Control.DORREVIK
 
 
                 // 设定每次发送比较长度的字段
-                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.5"))
+                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_5))
                 {
                     slen = new int[] { 7, 5, 4, 12, 2, 1, 8, 4, 1, 2 };
                 }
-                else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_6))
                 {
                     slen = new int[] { 7, 5, 4, 18, 2, 1, 8, 4, 1, 2 };
                 }
@@ -270,7 +270,7 @@ namespace Control.DORREVIK
                     temprow += " ";
                     if (slen[i] > 0)
                     {
-                        if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                        if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_6))
                         {
                             key = ADishes[j].nCustomerQty.ToString();
                             temprow += Control.DORREVIK.ClsBitDataControl.FillString(key, slen[i]);
@@ -288,7 +288,7 @@ namespace Control.DORREVIK
                         i++;
                     }
 
-                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                    if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_6))
                     {
                         key = ADishes[j].nCustomerQty.ToString();
                         temprow += Control.DORREVIK.ClsBitDataControl.FillString(key, slen[i]);
@@ -346,7 +346,7 @@ namespace Control.DORREVIK
 
                 sw.WriteLine(temprow);
 
-                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.5") || DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL6.6"))
+                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_5) || DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL6_6))
                 {
                     switch (Aobj.DataType)
                     {
@@ -546,11 +546,11 @@ namespace Control.DORREVIK
 
                 sw.WriteLine(temprow);
                 // 设定每次发送比较长度的字段
-                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("SYX"))
+                if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerSYX))
                 {
                     slen = new int[] { 7, 5, 10, 8, 0, 0, 0 };
                 }
-                else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("BL4.0"))
+                else if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerBL4_0))
                 {
                     slen = new int[] { 12, 6, 0, 8, 0, 0, 2 };
                 }
@@ -653,8 +653,8 @@ namespace Control.DORREVIK
 
                 switch (Aobj.commandtype)
                 {
-                    case 176: slen = new int[] { 10, 4, 8 }; break;
-                    case 177: slen = new int[] { 8, 8, 7 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_LOGIN: slen = new int[] { 10, 4, 8 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_PASSWORD: slen = new int[] { 8, 8, 7 }; break;
                 }
                 temprow = string.Empty;
                 i = 0;
@@ -717,8 +717,8 @@ namespace Control.DORREVIK
 
                 switch (Aobj.commandtype)
                 {
-                    case 178: slen = new int[] { 4, 2, 5, 7, 8 }; break;
-                    case 182: slen = new int[] { 7, 2, 5, 7, 8 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_CREATE: slen = new int[] { 4, 2, 5, 7, 8 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_MODIFYNO: slen = new int[] { 7, 2, 5, 7, 8 }; break;
                 }
                 temprow = string.Empty;
                 i = 0;
@@ -788,32 +788,32 @@ namespace Control.DORREVIK
 
                 switch (Aobj.commandtype)
                 {
-                    case 179:
-                    case 180:
+                    case ClsCOMMonitorControl.SIMPLE_CHENGE:
+                    case ClsCOMMonitorControl.SIMPLE_MERGE:
                         slen = new int[] { 7, 7, 7, 8 }; break;
-                    case 181:
+                    case ClsCOMMonitorControl.SIMPLE_CANCEL:
                         slen = new int[] { 7, 7, 8, 0 }; break;
-                    case 183:
-                    case 184:
-                    case 185:
+                    case ClsCOMMonitorControl.SIMPLE_PRINTLIST:
+                    case ClsCOMMonitorControl.SIMPLE_PRINTBILL:
+                    case ClsCOMMonitorControl.SIMPLE_REMINDETABLE:
                         slen = new int[] { 7, 7, 0, 0 }; break;
-                    case 186:
-                    case 190:
+                    case ClsCOMMonitorControl.SIMPLE_REMINDEDISHES:
+                    case ClsCOMMonitorControl.SIMPLE_DESIGNATE:
                         slen = new int[] { 7, 5, 7, 0, 0 }; break;
-                    case 192:
-                        if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals("SYX"))
+                    case ClsCOMMonitorControl.QUERY_BILL:
+                        if (DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVer.Equals(DBAccess.BRATANIA.ClsGlobal.defaultinterfaceVerSYX))
                             slen = new int[] { 7, 0, 0, 0 };
                         else
                             slen = new int[] { 7, 7, 0, 0 };
                         break;
-                    case 193: slen = new int[] { 7, 0, 0, 0 }; break;
-                    case 194: slen = new int[] { 2, 7, 0, 0 }; break;
-                    case 195: slen = new int[] { 4, 7, 0, 0 }; break;
-                    case 196: slen = new int[] { 7, 0, 0, 0 }; break;
-                    case 197: slen = new int[] { 4, 7, 0, 0 }; break;
-                    case 198: slen = new int[] { 7, 0, 0, 0 }; break;
-                    case 189: slen = new int[] { 7, 10, 7, 0 }; break;
-                    case 191: slen = new int[] { 1, 7, 7, 8 }; break;
+                    case ClsCOMMonitorControl.QUERY_FREE: slen = new int[] { 7, 0, 0, 0 }; break;
+                    case ClsCOMMonitorControl.QUERY_FREEBYTYPE: slen = new int[] { 2, 7, 0, 0 }; break;
+                    case ClsCOMMonitorControl.QUERY_FREEBYTABLE: slen = new int[] { 4, 7, 0, 0 }; break;
+                    case ClsCOMMonitorControl.QUERY_BOOKTOTAL: slen = new int[] { 7, 0, 0, 0 }; break;
+                    case ClsCOMMonitorControl.QUERY_BOOKBYTABLE: slen = new int[] { 4, 7, 0, 0 }; break;
+                    case ClsCOMMonitorControl.QUERY_SALED: slen = new int[] { 7, 0, 0, 0 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_REMINDETYPE: slen = new int[] { 7, 10, 7, 0 }; break;
+                    case ClsCOMMonitorControl.SIMPLE_REACH: slen = new int[] { 1, 7, 7, 8 }; break;
                 }
                 temprow = string.Empty;
                 i = 0;

@@ -38,8 +38,8 @@ namespace Control.DORREVIK
                     offset = -1;
                 else
                     offset = 0;
-                SendData[0] = 0xFD;
-                SendData[1] = 0xFA;
+                SendData[0] = SHTP_STX;
+                SendData[1] = SHTP_DATA_FLAG;
                 SendData[2] = (byte)nCh;
                 SendData[3] = 0x01;
                 Aobj.nSerial = 0;
@@ -338,8 +338,8 @@ namespace Control.DORREVIK
 
 
 
-                SendData[0] = 0xFD;
-                SendData[1] = 0xFA;
+                SendData[0] = SHTP_STX;
+                SendData[1] = SHTP_DATA_FLAG;
                 SendData[2] = (byte)nCh;
                 SendData[3] = 0x01;
 

@@ -51,7 +51,7 @@ namespace Control.DORREVIK
 
 		public static bool isDevelop = false;
 
-		public static string defaultinterfaceVer = "BL5.0";
+		public static string defaultinterfaceVer = ClsGlobal.defaultinterfaceVerBL5_0;
 
 		/// <summary>
 		/// 是否显示数据库设置右侧边栏

@@ -541,8 +541,8 @@ namespace Control.DORREVIK
                         fStream.Write(body, 0, bodyLen);
                         if (i == t.Rows.Count) { break; }
                         headLen = headLen_1 + headLen_2 + bodyLen;
-                        recordCount = headLen % 4096;
-                        for (int j = 0; j < 4096 - recordCount; j++)
+                        recordCount = headLen % ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH;
+                        for (int j = 0; j < ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH - recordCount; j++)
                         {
                             fStream.WriteByte(0);
                         }
@@ -960,16 +960,16 @@ namespace Control.DORREVIK
                     blocks++;
                     last_code = code;
                     last_barcode = barcode;
-                    if (blockstart + iipos > 4096)
+                    if (blockstart + iipos > ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH)
                     {
-                        for (int k = 0; k < 4096 - blockstart; k++)
+                        for (int k = 0; k < ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH - blockstart; k++)
                         {
                             fStream.WriteByte(0);
                         }
                         fStream.Write(segmemt, 0, iipos);
                         blockstart = iipos;
                         current_FileNo++;
-                        bufLen = current_FileNo * 4096 + blockstart;
+                        bufLen = current_FileNo * ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH + blockstart;
                     }
                     else
                     {
