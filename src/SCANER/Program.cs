@@ -33,10 +33,8 @@ namespace SCANER
                     ClsBLDataControl.WINDOW_HANDLER = IntPtr.Zero;
                 }
             }
-           
-            { 
-                Application.Run(new frmMain());
-            }
+
+            Application.Run(new frmMain());
 
         }
 

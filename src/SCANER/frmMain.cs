@@ -45,7 +45,6 @@ namespace SCANER
         ClsBLDataControl objDataControl = new ClsBLDataControl();       //数据业务控制类
         ClsBLFileControl objFileControl = new ClsBLFileControl();       //文件操作控制类
 
-        private Boundary.DORREVIK.AboutUS pAboutWMS;
         private Boundary.BRATANIA.ClsFormProcess2 pClsFormProcess;           //键盘控制
 
         private delegate bool CloseonErrorCallback(Exception ex);
@@ -78,8 +77,6 @@ namespace SCANER
         sLastSerial[] psLastSerial = new sLastSerial[100];
 
         private bool hasLogin = false;      //是否登录
-
-        bool isFirst = true;
 
         int MWMessage_NO = -1;
 
@@ -1541,9 +1538,9 @@ namespace SCANER
                     {
                         try
                         {
-                            nflag = (byte)0;
+                            nflag = 0;
                             n = 0;
-                            nSerial = (uint)0;
+                            nSerial = 0;
                             nChanel = 0;
                             byte[] write = new byte[10];
                             sRecNo = string.Empty;
@@ -1892,7 +1889,7 @@ namespace SCANER
                 case 3:      //命令处理
                     {
                         Entity.DORREVIK.ClsCommandInfo objCommandInfo = new ClsCommandInfo();
-                        nSerial = (uint)0;
+                        nSerial = 0;
                         nChanel = 0;
                         byte[] write = new byte[16];
                         lencommand = Control.DORREVIK.ClsBLRealTimeControl.AnalyseQueryDataSimple(data, nBytesCount, write, ref nPackFlag, ref objCommandInfo);
@@ -2171,7 +2168,7 @@ namespace SCANER
                 case 4:     //多包查询处理
                     {
                         Entity.DORREVIK.ClsCommandInfo objCommandInfo = new ClsCommandInfo();
-                        nSerial = (uint)0;
+                        nSerial = 0;
                         nChanel = 0;
                         byte[] write = new byte[16];
                         lencommand = Control.DORREVIK.ClsBLRealTimeControl.AnalyseQueryDataSimple(data, nBytesCount, write, ref nPackFlag, ref objCommandInfo);

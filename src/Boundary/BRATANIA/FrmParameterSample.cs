@@ -148,7 +148,7 @@ namespace Boundary.BRATANIA
             ckbisInsertSoftwareDB.Checked = ClsParameterControl.isInsertSoftwareDB;
             ckbisLocalBackup.Checked = ClsParameterControl.isLocalBackup;
             ckbisQuestData.Checked = ClsParameterControl.isQuestData;
-            cmbdefaultNumber.SelectedIndex = (int)ClsParameterControl.defaultNumber;
+            cmbdefaultNumber.SelectedIndex = ClsParameterControl.defaultNumber;
 
             ckbisLocalQuery.Checked = true;
             ckbInsertDB.Checked = false;

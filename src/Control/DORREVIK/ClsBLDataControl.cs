@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;  
 using System.Text;
 using System.Linq;
-using System.Text;
 using System.Data;
 using Entity.DORREVIK;
 using Control.BRATANIA;
@@ -185,8 +184,6 @@ namespace Control.DORREVIK
             int j = 0;
             int iLength;
             int istart = 0;
-            j = 0;
-            istart = 0;
             for (int i = 0; i < fieldlen.Length; i++)
             {
                 iLength = fieldlen[i];
@@ -883,7 +880,6 @@ namespace Control.DORREVIK
             }
             string s = string.Empty;
             string s2 = string.Empty;
-            int err = 0;
 
             //包头返回
             s = sRead.ReadLine();

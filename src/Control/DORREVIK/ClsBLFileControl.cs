@@ -19,9 +19,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 8 };
-                key = string.Empty;
-                i = 0;
-
                 temprow = string.Empty;
                 i = 0;
                 key = name;
@@ -61,8 +58,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -103,8 +98,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -329,8 +322,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -442,8 +433,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -529,8 +518,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -633,8 +620,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -699,8 +684,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -770,8 +753,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 
@@ -859,8 +840,6 @@ namespace Control.DORREVIK
                 string temprow;
                 int i;
                 slen = new int[] { 4, 3 };
-                key = string.Empty;
-                i = 0;
                 temprow = string.Empty;
                 i = 0;
 

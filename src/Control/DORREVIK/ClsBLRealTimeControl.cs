@@ -29,11 +29,8 @@ namespace Control.DORREVIK
                 byte command = data[3 + offset];
                 int strlen_tableno = 0;
                 int strlen_keylabel = 0;
-                int strlen_pdcode = 0;
-                int strlen_pdkeyindex = 0;
                 int strlen_packindex = 0;
                 int strlen_seqno = 0;
-                int strlen_unit = 0;
                 if (isUSBUPLoad)
                     offset = -1;
                 else
@@ -80,7 +77,7 @@ namespace Control.DORREVIK
                 else
                     Aobj.cTableNo = string.Empty;
 
-                int nDishNumber =  (int)data[count];
+                int nDishNumber = data[count];
                 count++;
 
                 Aobj.nCountingQty = data[count];
@@ -189,7 +186,7 @@ namespace Control.DORREVIK
                 {
                     Aobj.nAmount = data[count] * 256 +
                         data[count + 1];
-                    Aobj.nAmount = (double)Aobj.nAmount / 100;
+                    Aobj.nAmount = Aobj.nAmount / 100;
                     count = count +2;
                 }
                 else
@@ -246,7 +243,7 @@ namespace Control.DORREVIK
                     Aobj.cUnit = string.Empty;
                     Aobj.cWay = string.Empty;
                     Aobj.iswait = 0;
-                    Aobj.nAmount = (double)nDishNumber;
+                    Aobj.nAmount = nDishNumber;
                     Aobj.nCountingQty = 0;
                     Aobj.nDiscount = 1;
                     Aobj.nPrice = 0;
@@ -358,11 +355,11 @@ namespace Control.DORREVIK
                 Aobj.nSerial = data[count]*256u + data[count+1];
                 count += 2;
                 Aobj.nPrice = data[count] * 256 + data[count + 1];
-                Aobj.nPrice = (double)Aobj.nPrice / 100;
+                Aobj.nPrice = Aobj.nPrice / 100;
                 count += 2;
 
                 Aobj.nAmount = data[count] * 256 + data[count + 1];
-                Aobj.nAmount = (double)Aobj.nAmount / 100;
+                Aobj.nAmount = Aobj.nAmount / 100;
                 count += 2;
 
                 Encoding c = Encoding.Default;

@@ -11,12 +11,12 @@ namespace Control.DORREVIK
         /// </summary>
         public static string GetAsciiString(byte[] b2, int length)
         {
-            string text = string.Empty;
+            string hex = string.Empty;
             for (int i = 0; i < length; i++)
             {
-                text = text + " 0x" + Convert.ToString(b2[i], 16);
+                hex = hex + " 0x" + Convert.ToString(b2[i], 16);
             }
-            return text;
+            return hex;
         }
         /// <summary>  
         /// 比较字符串 
@@ -27,27 +27,27 @@ namespace Control.DORREVIK
         /// <returns>结果</returns>  
         public static int MemoryCompareFore(string command, byte[] b2, int length)
         {
-            int num = 0;
+            int diff = 0;
             if ((command.Length < length || b2.Length < length) && command.Length != b2.Length)
             {
-                num = command.Length - b2.Length;
+                diff = command.Length - b2.Length;
             }
             else
             {
-                System.Text.ASCIIEncoding aSCIIEncoding = new System.Text.ASCIIEncoding();
-                byte[] bytes = aSCIIEncoding.GetBytes(command);
-                int num2 = Math.Min(bytes.Length, b2.Length);
-                num2 = Math.Min(length, num2);
-                for (int i = 0; i < num2; i++)
+                System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
+                byte[] bytes = asciiEncoding.GetBytes(command);
+                int compareLength = Math.Min(bytes.Length, b2.Length);
+                compareLength = Math.Min(length, compareLength);
+                for (int i = 0; i < compareLength; i++)
                 {
                     if (bytes[i] != b2[i])
                     {
-                        num = (int)bytes[i] - (int)b2[i];
+                        diff = bytes[i] - b2[i];
                         break;
                     }
                 }
             }
-            return num;
+            return diff;
         }
         /// <summary>
         /// 填补字符串，将右边补位空格或者右端截取到指定的长度
@@ -57,14 +57,11 @@ namespace Control.DORREVIK
             if (len == -1) return inputstr;
             System.Text.Encoding defaultEncoding = System.Text.Encoding.Default;
             byte[] bytes = defaultEncoding.GetBytes(inputstr);
-            int num = bytes.Length;
-            if (num >= len)
+            int byteLength = bytes.Length;
+            if (byteLength >= len)
                 return defaultEncoding.GetString(bytes, 0, len);
 
-            string text = defaultEncoding.GetString(bytes);
-            string text2 = new string(' ', len - num);
-            text += text2.Substring(0, len - num);
-            return text;
+            return defaultEncoding.GetString(bytes) + new string(' ', len - byteLength);
         }
         /// <summary>
         /// 填补字符串，将左边补位空格或者左端截取到指定的长度
@@ -73,14 +70,11 @@ namespace Control.DORREVIK
         {
             System.Text.Encoding defaultEncoding = System.Text.Encoding.Default;
             byte[] bytes = defaultEncoding.GetBytes(inputstr);
-            int num = bytes.Length;
-            if (num >= len)
+            int byteLength = bytes.Length;
+            if (byteLength >= len)
                 return defaultEncoding.GetString(bytes, 0, len);
 
-            string text = defaultEncoding.GetString(bytes);
-            string text2 = new string(' ', len - num);
-            text = text2.Substring(0, len - num) + text;
-            return text;
+            return new string(' ', len - byteLength) + defaultEncoding.GetString(bytes);
         }
         /// <summary>
         /// 截取字符串，从输入的字符串中起始点开始截取，截取指定的长度，如果超过总长度，采用剩余的长度，只截取一次
@@ -89,15 +83,15 @@ namespace Control.DORREVIK
         {
             System.Text.Encoding defaultEncoding = System.Text.Encoding.Default;
             byte[] bytes = defaultEncoding.GetBytes(inputstr);
-            int num = bytes.Length;
-            if (num <= start)
+            int byteLength = bytes.Length;
+            if (byteLength <= start)
             {
                 return string.Empty;
             }
-            if (num >= start + sublen)
+            if (byteLength >= start + sublen)
                 return defaultEncoding.GetString(bytes, start, sublen);
 
-            return defaultEncoding.GetString(bytes, start, num - start);
+            return defaultEncoding.GetString(bytes, start, byteLength - start);
         }
     }
 }

@@ -210,7 +210,7 @@ namespace Control.DORREVIK
             double price = 0;
             string classcode = string.Empty;
             string code = string.Empty;
-            string zjf = string.Empty;
+            string fileno = string.Empty;
             string subcode = string.Empty;
             string groupno = string.Empty;
             string isdefault = string.Empty;
@@ -234,25 +234,25 @@ namespace Control.DORREVIK
                     else
                     {
                         objRow = t.Rows[i];
-                        zjf = string.Empty;
+                        fileno = string.Empty;
                         if (objRow["SheetID"] != null)
                         {
-                            zjf = objRow["SheetID"].ToString();
+                            fileno = objRow["SheetID"].ToString();
                         }
                         try
                         {
-                            cu_fileno = int.Parse(zjf);
+                            cu_fileno = int.Parse(fileno);
                         }
                         catch (Exception ex)
                         {
-                            ClsFormInfo.LogInfo("error type data:" + zjf);
+                            ClsFormInfo.LogInfo("error type data:" + fileno);
                             ClsFormInfo.LogError(ex);
                         }
-                        if (!last_fileno.Equals(zjf))
+                        if (!last_fileno.Equals(fileno))
                         {
                             isNewFile = true;
                         }
-                        if (!last_fileno.Equals(zjf) && last_fileno.Length > 0)
+                        if (!last_fileno.Equals(fileno) && last_fileno.Length > 0)
                         {
                             isSaveRecord = true;
                         }
@@ -264,12 +264,12 @@ namespace Control.DORREVIK
                         lenb = BitConverter.GetBytes(headLen);
                         head1[ipos] = lenb[3]; head1[ipos + 1] = lenb[2]; head1[ipos + 2] = lenb[1]; head1[ipos + 3] = lenb[0];
 
-                        recordCount2 = Convert.ToInt32(headLen_2 / 20);
+                        recordCount2 = headLen_2 / 20;
                         headLen = headLen_1 + headLen_2;
                         for (int j = 0; j < recordCount2; j++)
                         {
                             ipos = j * 20;
-                            recordCount = (+head2[ipos]) * 256 * 256 * 256 + (+head2[ipos + 1]) * 256 * 256 + (+head2[ipos + 2]) * 256 + (+head2[ipos + 3]);
+                            recordCount = head2[ipos] * 256 * 256 * 256 + head2[ipos + 1] * 256 * 256 + head2[ipos + 2] * 256 + head2[ipos + 3];
                             recordCount += headLen;
                             lenb = BitConverter.GetBytes(recordCount);
                             head2[ipos] = lenb[3]; head2[ipos + 1] = lenb[2]; head2[ipos + 2] = lenb[1]; head2[ipos + 3] = lenb[0];
@@ -289,13 +289,13 @@ namespace Control.DORREVIK
                         Array.Clear(head1, 0, head1.Length);
                         Array.Clear(head2, 0, head2.Length);
                         Array.Clear(body, 0, body.Length);
-                        last_fileno = zjf;
+                        last_fileno = fileno;
                         ipos = headLen_1;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
                         head1[ipos] = (byte)cu_fileno;
                         ipos++;
@@ -341,7 +341,7 @@ namespace Control.DORREVIK
                     }
 
                     ipos = headLen_2;
-                    recordCount = Convert.ToInt32 (bodyLen);
+                    recordCount = bodyLen;
                     lenb = BitConverter.GetBytes(recordCount);
                     head2[ipos] = lenb[3];
                     head2[ipos + 1] = lenb[2];
@@ -526,12 +526,12 @@ namespace Control.DORREVIK
                         head1[ipos] = lenb[3]; head1[ipos + 1] = lenb[2]; head1[ipos + 2] = lenb[1]; head1[ipos + 3] = lenb[0];
                         ipos += 4;
                         
-                        recordCount2 = Convert.ToInt32(headLen_2 / 8);
+                        recordCount2 = headLen_2 / 8;
                         headLen = headLen_1 + headLen_2;
                         for (int j = 0; j < recordCount2; j++)
                         {
                             ipos = j * 8;
-                            recordCount = (+head2[ipos]) * 256 * 256 * 256 + (+head2[ipos + 1]) * 256 * 256 + (+head2[ipos + 2]) * 256 + (+head2[ipos + 3]);
+                            recordCount = head2[ipos] * 256 * 256 * 256 + head2[ipos + 1] * 256 * 256 + head2[ipos + 2] * 256 + head2[ipos + 3];
                             recordCount += headLen;
                             lenb = BitConverter.GetBytes(recordCount);
                             head2[ipos] = lenb[3]; head2[ipos + 1] = lenb[2]; head2[ipos + 2] = lenb[1]; head2[ipos + 3] = lenb[0];
@@ -558,11 +558,11 @@ namespace Control.DORREVIK
                         Array.Clear(body, 0, body.Length);
                         last_fileno = fileno;
                         ipos = headLen_1;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
-                        head1[ipos] = (int)153;
+                        head1[ipos] = 153;
                         ipos++;
                         head1[ipos] = (byte)cu_fileno;
                         ipos++;
@@ -586,14 +586,14 @@ namespace Control.DORREVIK
                     }
 
                     ipos = headLen_2;
-                    recordCount = Convert.ToInt32(bodyLen);
+                    recordCount = bodyLen;
                     lenb = BitConverter.GetBytes(recordCount);
                     head2[ipos] = lenb[3]; head2[ipos + 1] = lenb[2]; head2[ipos + 2] = lenb[1]; head2[ipos + 3] = lenb[0];
                     ipos += 4;
                     head2[ipos] = (byte)cu_fileno;
                     ipos++;
                     head2[ipos] = (byte)zjf.Length;
-                    int cu_unitlength = ipos;
+                    int cu_zjflength = ipos;
                     ipos++;
                     head2[ipos] = (byte)code.Length;
                     ipos++;
@@ -611,7 +611,7 @@ namespace Control.DORREVIK
                             body[ipos + j] = lenb[j];
                         }
                         ipos += lenb.Length;
-                        head2[cu_unitlength] = (byte)lenb.Length;
+                        head2[cu_zjflength] = (byte)lenb.Length;
                     }
                     if (code.Length > 0)
                     {
@@ -681,15 +681,14 @@ namespace Control.DORREVIK
             Encoding encoding = Encoding.Default;
             FileStream fStream = new FileStream(filepathname, FileMode.Create);
             int iipos = 0;
-            int barcodeQipos;
             int codeQipos;
+            int barcodeQipos;
             int unitQipos;
             int typecodeQipos;
-            int cadipos;
-            int namQipos ;
+            int nameQipos;
             int weigQipos;
             int wayQipos;
-            int zifQipos;
+            int zjfQipos;
 
             double price = 0;
             string barcode = string.Empty;
@@ -703,7 +702,7 @@ namespace Control.DORREVIK
             string way =string.Empty;
 
             byte[] lenBytes;
-            byte[] segmemt = new byte[1024];
+            byte[] segment = new byte[1024];
 
             int i = 0;
             int blocks = 0;
@@ -712,7 +711,6 @@ namespace Control.DORREVIK
             String last_barcode = string.Empty;
             String last_code = string.Empty;
             int current_FileNo = 0;
-            int record_qty = 0;
             try
             {
                 foreach (DataRow objRow in t.Rows)
@@ -727,7 +725,7 @@ namespace Control.DORREVIK
                     weightunit = string.Empty;
                     zjf = string.Empty;
                     way = string.Empty;
-                    Array.Clear(segmemt, 0, segmemt.Length);
+                    Array.Clear(segment, 0, segment.Length);
 
 
                     price = 0;
@@ -822,140 +820,138 @@ namespace Control.DORREVIK
                         continue;
                     }
                     //商品块
-                    segmemt[iipos] = (int)192;
+                    segment[iipos] = 192;
                     //块标志
-                    segmemt[iipos] ^= (byte)code.Length;
-                    barcodeQipos = iipos; iipos++;
-                    //条码前缀
-                    segmemt[iipos] = (byte)barcode.Length;
+                    segment[iipos] ^= (byte)code.Length;
                     codeQipos = iipos; iipos++;
+                    //条码前缀
+                    segment[iipos] = (byte)barcode.Length;
+                    barcodeQipos = iipos; iipos++;
                     //商品类别
-                    segmemt[iipos] = (byte)typecode.Length;
+                    segment[iipos] = (byte)typecode.Length;
                     typecodeQipos = iipos; iipos++;
                     //商品名称
-                    segmemt[iipos] = (byte)name.Length;
-                    cadipos = iipos; iipos++;
+                    segment[iipos] = (byte)name.Length;
+                    nameQipos = iipos; iipos++;
                     //主单位
-                    segmemt[iipos] = (byte)unit.Length;
+                    segment[iipos] = (byte)unit.Length;
                     unitQipos = iipos; iipos++;
                     //从单位
-                    segmemt[iipos] = (byte)weightunit.Length;
+                    segment[iipos] = (byte)weightunit.Length;
                     weigQipos = iipos; iipos++;
                     //系列
-                    segmemt[iipos] = (byte)way.Length;
+                    segment[iipos] = (byte)way.Length;
                     wayQipos = iipos; iipos++;
                     //自编码
-                    segmemt[iipos] = (byte)zjf.Length;
-                    zifQipos = iipos; iipos++;
+                    segment[iipos] = (byte)zjf.Length;
+                    zjfQipos = iipos; iipos++;
                     //允许点菜
                     if (iscommented.Equals("1"))
-                        segmemt[iipos] = (byte)1;
+                        segment[iipos] = 1;
                     else
-                        segmemt[iipos] = (byte)0;
+                        segment[iipos] = 0;
                     iipos++;
                     //折扣
-                    segmemt[iipos] = (byte)0; iipos++;
+                    segment[iipos] = 0; iipos++;
                     //方法
-                    segmemt[iipos] = (byte)0; iipos++;
+                    segment[iipos] = 0; iipos++;
                     //保留
-                    segmemt[iipos] = (byte)0; iipos++;
+                    segment[iipos] = 0; iipos++;
                     //本次文件指针
-                    record_qty = bufLen;
-                    Int32 ptrValue = Convert.ToInt32(record_qty);
-                    lenBytes = BitConverter.GetBytes(ptrValue);
-                    segmemt[iipos] = lenBytes[3]; segmemt[iipos + 1] = lenBytes[2]; segmemt[iipos + 2] = lenBytes[1]; segmemt[iipos + 3] = lenBytes[0]; iipos += 4;
+                    lenBytes = BitConverter.GetBytes(bufLen);
+                    segment[iipos] = lenBytes[3]; segment[iipos + 1] = lenBytes[2]; segment[iipos + 2] = lenBytes[1]; segment[iipos + 3] = lenBytes[0]; iipos += 4;
                     //价格数据块
                     Int32 charge = Convert.ToInt32(price);
                     lenBytes = BitConverter.GetBytes(charge);
-                    segmemt[iipos] = lenBytes[3]; segmemt[iipos + 1] = lenBytes[2]; segmemt[iipos + 2] = lenBytes[1]; segmemt[iipos + 3] = lenBytes[0]; iipos += 4;
+                    segment[iipos] = lenBytes[3]; segment[iipos + 1] = lenBytes[2]; segment[iipos + 2] = lenBytes[1]; segment[iipos + 3] = lenBytes[0]; iipos += 4;
                     if (code.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(code);
-                        segmemt[barcodeQipos] = (byte)192;
-                        segmemt[barcodeQipos] ^= (byte)(lenBytes.Length + 1);
+                        segment[codeQipos] = 192;
+                        segment[codeQipos] ^= (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (barcode.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(barcode);
-                        segmemt[codeQipos] = (byte)(lenBytes.Length + 1);
+                        segment[barcodeQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (typecode.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(typecode);
-                        segmemt[typecodeQipos] = (byte)(lenBytes.Length + 1);
+                        segment[typecodeQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (name.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(name);
-                        segmemt[cadipos] = (byte)(lenBytes.Length + 1);
+                        segment[nameQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (unit.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(unit);
-                        segmemt[unitQipos] = (byte)(lenBytes.Length + 1);
+                        segment[unitQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (weightunit.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(weightunit);
-                        segmemt[weigQipos] = (byte)(lenBytes.Length + 1);
+                        segment[weigQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (way.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(way);
-                        segmemt[wayQipos] = (byte)(lenBytes.Length + 1);
+                        segment[wayQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     if (zjf.Length > 0)
                     {
                         lenBytes = encoding.GetBytes(zjf);
-                        segmemt[zifQipos] = (byte)(lenBytes.Length + 1);
+                        segment[zjfQipos] = (byte)(lenBytes.Length + 1);
                         for (int k = 0; k < lenBytes.Length; k++)
                         {
-                            segmemt[iipos + k] = lenBytes[k];
+                            segment[iipos + k] = lenBytes[k];
                         }
                         iipos += lenBytes.Length;
-                        segmemt[iipos] = 0; iipos++;
+                        segment[iipos] = 0; iipos++;
                     }
                     blocks++;
                     last_code = code;
@@ -966,14 +962,14 @@ namespace Control.DORREVIK
                         {
                             fStream.WriteByte(0);
                         }
-                        fStream.Write(segmemt, 0, iipos);
+                        fStream.Write(segment, 0, iipos);
                         blockstart = iipos;
                         current_FileNo++;
                         bufLen = current_FileNo * ClsCOMMonitorControl.DATA_BLOCK_SAVELENGTH + blockstart;
                     }
                     else
                     {
-                        fStream.Write(segmemt, 0, iipos);
+                        fStream.Write(segment, 0, iipos);
                         blockstart += iipos;
                         bufLen += iipos;
                     }

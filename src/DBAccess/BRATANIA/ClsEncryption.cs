@@ -90,7 +90,6 @@ namespace DBAccess.BRATANIA
                 {
                     ret.AppendFormat("{0:X2}", b);
                 }
-                ret.ToString();
                 return ret.ToString();
             }
             catch

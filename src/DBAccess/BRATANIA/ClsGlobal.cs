@@ -125,7 +125,7 @@ namespace DBAccess.BRATANIA
         #endregion
         //调用指定应用系统的图标
         public static Icon appicon = null;
-        private static System.Globalization.CultureInfo AppCultureInfo1 = null;
+        private static System.Globalization.CultureInfo pAppCultureInfo = null;
         /// <summary>
         /// Gets or sets the current culture info.
         /// </summary>
@@ -135,17 +135,17 @@ namespace DBAccess.BRATANIA
 
             get
             {
-                if (AppCultureInfo1 == null)
+                if (pAppCultureInfo == null)
                 {
-                    AppCultureInfo1 = new System.Globalization.CultureInfo("");
+                    pAppCultureInfo = new System.Globalization.CultureInfo("");
                 }
-                return AppCultureInfo1;
+                return pAppCultureInfo;
             }
             set
             {
-                AppCultureInfo1 = value;
-                System.Threading.Thread.CurrentThread.CurrentUICulture = AppCultureInfo1;
-                CommResource.Culture = AppCultureInfo1;
+                pAppCultureInfo = value;
+                System.Threading.Thread.CurrentThread.CurrentUICulture = pAppCultureInfo;
+                CommResource.Culture = pAppCultureInfo;
             }
         }
 

@@ -307,7 +307,7 @@ namespace DBAccess.BRATANIA
 			{
 				return false;
 			}
-			return Convert.ToBoolean(((IDataRecord)rdr)[ordinal]);
+			return Convert.ToBoolean(rdr[ordinal]);
 		}
 	
 		/// <summary>
@@ -323,7 +323,7 @@ namespace DBAccess.BRATANIA
 			{
 				return null;
 			}
-			return (byte[])((IDataRecord)rdr)[ordinal];
+			return (byte[])rdr[ordinal];
 		}
 		
 		/// <summary>
@@ -339,7 +339,7 @@ namespace DBAccess.BRATANIA
 			{
 				return DateTime.MinValue;
 			}
-			return (DateTime)((IDataRecord)rdr)[ordinal];
+			return (DateTime)rdr[ordinal];
 		}		
 
 
@@ -356,7 +356,7 @@ namespace DBAccess.BRATANIA
 			{
 				return DateTime.MinValue;
 			}
-			return DateTime.SpecifyKind((DateTime)((IDataRecord)rdr)[ordinal], DateTimeKind.Utc);
+			return DateTime.SpecifyKind((DateTime)rdr[ordinal], DateTimeKind.Utc);
 		}
 		
 		/// <summary>
@@ -373,7 +373,7 @@ namespace DBAccess.BRATANIA
 				return null;
 			}
 
-			return (DateTime?)((IDataRecord)rdr)[ordinal];
+			return (DateTime?)rdr[ordinal];
 		}
 
 		/// <summary>
@@ -389,7 +389,7 @@ namespace DBAccess.BRATANIA
 			{
 				return null;
 			}
-			return DateTime.SpecifyKind((DateTime)((IDataRecord)rdr)[ordinal], DateTimeKind.Utc);
+			return DateTime.SpecifyKind((DateTime)rdr[ordinal], DateTimeKind.Utc);
 		}
 		
 		/// <summary>
@@ -405,7 +405,7 @@ namespace DBAccess.BRATANIA
 			{
 				return 0;
 			}
-			return Convert.ToDecimal(((IDataRecord)rdr)[ordinal]);
+			return Convert.ToDecimal(rdr[ordinal]);
 		}
 
 		/// <summary>
@@ -421,7 +421,7 @@ namespace DBAccess.BRATANIA
 			{
 				return 0;
 			}
-			return (double)((IDataRecord)rdr)[ordinal];
+			return (double)rdr[ordinal];
 		}
 
 		/// <summary>
@@ -437,7 +437,7 @@ namespace DBAccess.BRATANIA
 			{
 				return 0;
 			}
-			return Convert.ToInt32(((IDataRecord)rdr)[ordinal]);
+			return Convert.ToInt32(rdr[ordinal]);
 		}
 		
 		/// <summary>
@@ -453,7 +453,7 @@ namespace DBAccess.BRATANIA
 			{
 				return null;
 			}
-			return (int?)((IDataRecord)rdr)[ordinal];
+			return (int?)rdr[ordinal];
 		}
 
 		/// <summary>
@@ -469,7 +469,7 @@ namespace DBAccess.BRATANIA
 			{
 				return string.Empty;
 			}
-			return (string)((IDataRecord)rdr)[ordinal];
+			return (string)rdr[ordinal];
 		}
 	}
 }
